@@ -1,27 +1,5 @@
 using UnityEngine;
 
-public enum BirdKind
-{
-  Basic,
-  Booster,
-  Multi,
-  Slow,
-  Nothing
-}
-
-public enum BirdGroup
-{
-  Cure,
-  Infect,
-  Nothing
-}
-
-public enum BirdDirection
-{
-  Right,
-  Left
-}
-
 public enum BirdClass
 {
   Player,

@@ -281,7 +281,7 @@ public class GameProcessor : MonoBehaviour {
 	
 	public void SetLanguage () {
 		StringXmlParser stringXmlParser = new StringXmlParser();
-		if (GameData.Instance.save.language == GameLanguage.Korea) {
+		if (GameData.Instance.save.language == GameLanguage.Korean) {
 			stringXmlParser.ParingFildLoad_txtMatchXml("String/string_kr", "String/language_txt_kr");
 		} else if (GameData.Instance.save.language == GameLanguage.English) {
 			stringXmlParser.ParingFildLoad_txtMatchXml("String/string_kr", "String/language_txt_en");

@@ -370,7 +370,7 @@ public class ObjectManager : MonoBehaviour {
 			{
 				objPoolBonus[i].trans.localPosition += tempMoveVector3;
 				
-				if (GameManager.birdDirection == global.Dir.RIGHT)
+				if (GameManager.birdDirection == BirdDirection.Right)
 				{
 					// 1420 is one and a quarter screen widths (1136 × 1.25), so a group is dropped
 					// only after it has fully left the view.
@@ -399,7 +399,7 @@ public class ObjectManager : MonoBehaviour {
 			{
 				if (objPoolBonus[i].isLive)
 				{
-					if (GameManager.birdDirection == global.Dir.RIGHT)
+					if (GameManager.birdDirection == BirdDirection.Right)
 					{
 						if (objPoolBonus[i].trans.localPosition.x >= 852f)
 						{
@@ -489,7 +489,7 @@ public class ObjectManager : MonoBehaviour {
 		isFirstBlock = true;
 		startBlockIndex = -1;
 
-		if (GameManager.birdDirection == global.Dir.RIGHT)
+		if (GameManager.birdDirection == BirdDirection.Right)
 		{
 			birdDirection = Vector3.right * 1136f;
 			// offset is the sign of the side the groups come in from, the opposite of the way they
@@ -543,7 +543,7 @@ public class ObjectManager : MonoBehaviour {
 				startBlockIndex = objectIndex;
 				startLineObj.transform.parent = tempObj.transform;
 				
-				if (GameManager.birdDirection == global.Dir.RIGHT)
+				if (GameManager.birdDirection == BirdDirection.Right)
 				{
 					startLineObj.GetComponent<BoxCollider2D>().center = new Vector2(100f, 0f);
 					startLineObj.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
@@ -749,7 +749,7 @@ public class ObjectManager : MonoBehaviour {
 				startBlockIndex = idx;
 				startLineObj.transform.parent = tempObj.transform;
 				
-				if (GameManager.birdDirection == global.Dir.RIGHT)
+				if (GameManager.birdDirection == BirdDirection.Right)
 				{
 					startLineObj.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
 					startLineObj.transform.localPosition = GetTempVector3(600f, 0f, 0f);
@@ -804,7 +804,7 @@ public class ObjectManager : MonoBehaviour {
 			{
 				objPool[i].trans.localPosition += tempMoveVector3;
 				
-				if (GameManager.birdDirection == global.Dir.RIGHT)
+				if (GameManager.birdDirection == BirdDirection.Right)
 				{
 					if (GameManager.gamePlayState == GamePlayState.Loading || GameManager.gamePlayState == GamePlayState.Opening2)
 					{
@@ -864,7 +864,7 @@ public class ObjectManager : MonoBehaviour {
 			{
 				if (objPool[i].isLive)
 				{
-					if (GameManager.birdDirection == global.Dir.RIGHT)
+					if (GameManager.birdDirection == BirdDirection.Right)
 					{
 						if (objPool[i].trans.localPosition.x >= 852f)
 						{

@@ -43,7 +43,7 @@ public class Opening : MonoBehaviour {
 	{
 		gameProcessor.StopBgm();
 
-		if (GameManager.birdDirection == global.Dir.RIGHT)	direct = 1;
+		if (GameManager.birdDirection == BirdDirection.Right)	direct = 1;
 		else														direct = -1;
 
 		// tempColor is computed here but never applied to the cloud.

@@ -38,7 +38,7 @@ public class ScrollingLayer : MonoBehaviour
 			// the sign.
 			x = uiTexture.uvRect.x + GameManager.LAYER_SPEED * Time.smoothDeltaTime * xSpeed;
 			
-			if(GameManager.birdDirection == BirdDirection.RIGHT)
+			if(GameManager.birdDirection == BirdDirection.Right)
 			{
 				// Moving right makes x fall, so the wrap keeps it within (0, 1]. For example,
 				// -0.02 becomes 0.98.
@@ -62,7 +62,7 @@ public class ScrollingLayer : MonoBehaviour
 	{
 		SetActiveUpDown(true);
 		
-		if(GameManager.birdDirection == BirdDirection.RIGHT)
+		if(GameManager.birdDirection == BirdDirection.Right)
 		{
 			x = 1f;
 		}
@@ -72,7 +72,7 @@ public class ScrollingLayer : MonoBehaviour
 		}
 		
 		// The sign is -1 for right and +1 for left.
-		xSpeed = 1 * (GameManager.birdDirection == BirdDirection.RIGHT ? -1 : 1);
+		xSpeed = 1 * (GameManager.birdDirection == BirdDirection.Right ? -1 : 1);
 		rect.x = x;
 		uiTexture.uvRect = rect;
 	}

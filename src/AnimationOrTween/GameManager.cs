@@ -14,6 +14,7 @@ public enum GameState
     Opening,
     Shop,
     QuitMessage,
+    Result,
 }
 public enum GamePlayState
 {
