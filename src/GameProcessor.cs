@@ -1494,7 +1494,7 @@ public class GameProcessor : MonoBehaviour {
 	}
 
 	public bool CheckNetworkConnect () {
-		if (GameManager.isLogin && Immortal<Network>.instance.isAvailableConnect ()) {
+		if (GameManager.isLogin && Immortal<NetworkUtil>.instance.isAvailableConnect ()) {
 			return true;
 		} else {
 			SetConfirmPopup (GameUtil.GetTextValue("buy_network_error"), PopupKind.General);
@@ -2247,11 +2247,13 @@ public class GameProcessor : MonoBehaviour {
 	private void RespSelectBirdGroupSuccess (string json) {
 		JSONObject rootJson = new JSONObject (json);
 		string endTime = rootJson["limit_time"].str;
+		GameData.Instance.save.SaveBirdGroup (endTime);
 		Debug.Log ("RespSelectBirdGroupSuccess");
 		Debug.LogWarning ("endTime = " + endTime);
 	}
 	
 	private void RespSelectBirdGroupError (string json) {
+		GameData.Instance.save.SaveBirdGroup ("0");
 		Debug.Log ("RespSelectBirdGroupError");
 	}
 
@@ -2275,7 +2277,7 @@ public class GameProcessor : MonoBehaviour {
 	
 	private void AfterLogo3 () {
 		logoTexture.enabled = false;
-		GoTitle ();
+		BGProtocol.Instance.ReqLogin (RespLoginSuccess, RespLoginError);
 	}
 	
 	public void InitGame () {

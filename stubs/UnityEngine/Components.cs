@@ -71,6 +71,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
+		public bool isPaused { get; private set; }
+		public float duration = 1f;
 		public bool loop = true;
 		public float startSize = 1f;
 		public float startSpeed = 1f;
@@ -79,9 +81,9 @@ namespace UnityEngine
 		public Color startColor = Color.white;
 		public bool enableEmission = true;
 
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { isPlaying = true; isPaused = false; }
+		public void Stop() { isPlaying = false; isPaused = false; }
+		public void Pause() { isPaused = isPlaying; isPlaying = false; }
 		public void Clear() { }
 	}
 
@@ -164,6 +166,8 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
+
+		[Obsolete] public Vector2 center { get { return offset; } set { offset = value; } }
 
 		internal Vector2 Extents() { Vector2 s = Scale(); return new Vector2(size.x * s.x / 2f, size.y * s.y / 2f); }
 	}

@@ -182,6 +182,23 @@ namespace UnityEngine
 					yield return f;
 		}
 
+		/// <summary>As the engine's serializer leaves them: public (or [SerializeField]) arrays, lists, strings and
+		/// [Serializable] classes are never null on a component.</summary>
+		internal static void Serialize(object o) {
+			foreach (FieldInfo f in Fields(o.GetType())) {
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(o) != null) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(o, "");
+				else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(t));
+				else if (t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null) {
+					object v = Activator.CreateInstance(t);
+					f.SetValue(o, v);
+					Serialize(v);
+				}
+			}
+		}
+
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) {
 			invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, repeat = repeat });
 		}

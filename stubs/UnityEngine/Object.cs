@@ -113,6 +113,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type);
+			Host.Serialize(c);
 			c.Attach(this);
 			components.Add(c);
 			if (activeInHierarchy) Host.Awaken(c);

@@ -185,7 +185,10 @@ namespace UnityEngine
 
 	public class Texture2D : Texture { }
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		public float length;
+	}
 
 	public class Sprite : Object { }
 
