@@ -631,15 +631,15 @@ public class BirdManager : MonoBehaviour {
 	 * 감염 (or cure, for the cure group): humans, and hunters touched with a shield
 	 * **/
 	public void HumanInfection(GameObject obj, string tag) {
+		GameData.Instance.gamePlay.infectNum++;
+		GameManager.gameProcessor.uiManager.SetInfectedNum(GameData.Instance.gamePlay.infectNum);
+		GameManager.gameProcessor.PlaySound(SoundKind.Infect);
+
 		if (tag == "Hunter") {
 			obj.GetComponent<Hunter>().Infected();
 		} else {
 			obj.GetComponent<Human>().Infected();
 		}
-
-		GameData.Instance.gamePlay.infectNum++;
-		GameManager.gameProcessor.uiManager.SetInfectedNum(GameData.Instance.gamePlay.infectNum);
-		GameManager.gameProcessor.PlaySound(SoundKind.Infect);
 	}
 
 	/**

@@ -60,7 +60,7 @@ public static class Commands
 
 	/// <summary>The physics host: a blank object with the tag and a trigger collider touches the bird.</summary>
 	static void Hit(string tag) {
-		Collider2D bird = GameObject.Find("UI Root/Root/Bird").GetComponentsInChildren<Collider2D>().FirstOrDefault(c => c.GetComponent<Bird>() != null);
+		GameObject bird = GameObject.Find("UI Root/Root/Bird/Sprite (bird)");
 		Transform parent = GameObject.Find("UI Root/Root/Obstacle").transform;
 		GameObject thing = new GameObject(tag);
 		thing.tag = tag;

@@ -37,17 +37,24 @@ public static class Scenes
 		Attach<Result>(r, "UI/Result");
 		Attach<InGame>(r, "UI/InGame");
 		Attach<Quest>(r, "UI/Quest");
-		Attach<QuestGrid>(r, "UI/Quest/Scroll/Scroll View/UIGrid");
+		Attach<QuestGrid>(r, "UI/Quest/Scroll/Scroll View/UIGrid").questItemPrefab = Prefab("QuestItem");
 		Attach<BirdKindGrid>(r, "UI/SelectBird/Scroll/Scroll View/UIGrid");
 
 		GameProcessor game = Attach<GameProcessor>(r, "Root");
 		game.googleAnalytics = Attach<GoogleAnalyticsV3>(r, "GAv3");
 		Attach<ObjectManager>(r, "Root");
 		Attach<GameTouch>(r, "Root").cam = cam;
-		Attach<UISprite>(r, "Root/Bird/Bird").spriteName = SetBirdInfo.cureSpriteName[0];
-		Attach<Bird>(r, "Root/Bird/Bird").nameSuffix = new[] { "01" };
-		Attach<Smog>(r, "Root/Bird/Smog");
+		Attach<UISprite>(r, "Root/Bird/Sprite (bird)").spriteName = SetBirdInfo.cureSpriteName[0];
+		Bird bird = Attach<Bird>(r, "Root/Bird/Sprite (bird)");
+		bird.nameSuffix = new[] { "01" };
+		bird.coinShinyPrefabObj = Pool(r, "Root/Bird/CoinShiny", "CoinShiny", 2);
+		BirdManager birdManager = Attach<BirdManager>(r, "Root/Bird");
+		birdManager.coinRewardPrefabObj = Pool(r, "Root/Bird/CoinReward", "CoinReward", 5);
+		birdManager.warningPrefabObj = Pool(r, "Root/Warning", "Warning", 3);
+		Attach<BirdSmog>(r, "Root/BirdSmoke").prefabObj = Pool(r, "Root/BirdSmoke", "BirdSmog", 10);
 		Attach<Magnetic>(r, "Root/Bird/Magnetic");
+		foreach (System.Reflection.FieldInfo f in typeof(GameProcessor).GetFields())
+			if (f.FieldType == typeof(AudioClip)) f.SetValue(game, Resources.Load(f.Name, typeof(AudioClip)));
 
 		uiRoot.SetActive(true);
 	}
@@ -61,9 +68,21 @@ public static class Scenes
 		cam.tag = "MainCamera";
 		Attach<MapEditorScale>(r, "Palette");
 		Attach<DrawGrid>(r, "Window Panel/Other/Grid");
-		Attach<MapEditorGrid>(r, "Window Panel/Scroll View/UIGrid");
+		Attach<MapEditorGrid>(r, "Window Panel/Scroll View/UIGrid").backgroundPrefab = Prefab("Background");
 		Attach<MouseManager>(r, "Window Panel").cam = cam;
 		editorRoot.SetActive(true);
+	}
+
+	/// <summary>A prefab of the scene's wiring: the blank placeholder of missing art.</summary>
+	static GameObject Prefab(string name) {
+		return Resources.Load(name) as GameObject;
+	}
+
+	/// <summary>A PrefabSpawner at the path whose one cache holds the named prefab; gives the prefab.</summary>
+	static GameObject Pool(Transform root, string path, string prefab, int size) {
+		PrefabSpawner spawner = Attach<PrefabSpawner>(root, path);
+		spawner.caches = new[] { new PrefabSpawner.ObjectCache { prefab = Prefab(prefab), cacheSize = size } };
+		return spawner.caches[0].prefab;
 	}
 
 	static T Attach<T>(Transform root, string path) where T : Component {
