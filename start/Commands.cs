@@ -72,7 +72,7 @@ public static class Commands
 		Host.Frames(1);
 	}
 
-	/// <summary>The active objects below the path, indented, with each label's text and each sprite's name.</summary>
+	/// <summary>The active objects below the path, indented, with each shown label's text and each shown sprite's name.</summary>
 	static void Dump(string path, TextWriter output) {
 		if (path != null) path = path.Trim('"');
 		GameObject top = path == null ? null : GameObject.Find(path);
@@ -84,9 +84,9 @@ public static class Commands
 		if (!t.gameObject.activeInHierarchy) return;
 		string text = "";
 		UILabel label = t.GetComponents<UILabel>().FirstOrDefault();
-		if (label != null) text += " \"" + label.text + "\"";
+		if (label != null && label.enabled) text += " \"" + label.text + "\"";
 		UISprite sprite = t.GetComponents<UISprite>().FirstOrDefault();
-		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) text += " [" + sprite.spriteName + "]";
+		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) text += " [" + sprite.spriteName + "]";
 		output.WriteLine(new string(' ', depth * 2) + t.name + text);
 		foreach (Transform c in t) Dump(c, depth + 1, output);
 	}
