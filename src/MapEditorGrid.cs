@@ -164,9 +164,8 @@ public class MapEditorGrid : MonoBehaviour {
 		while (true) {
 			if (listObj.Count == 1) {
 				GameObject beforeObj = listObj[0].transform.FindChild("Object").gameObject;				
-				// DestroyImmediate shrinks childCount while i grows, so this loop can pass over
-				// some children.
-				for (int i = 0; i < beforeObj.transform.childCount; i++) {
+				// DestroyImmediate shrinks childCount, so this loop runs from the last child.
+				for (int i = beforeObj.transform.childCount - 1; i >= 0; i--) {
 					GameObject go = beforeObj.transform.GetChild(i).gameObject;
 					NGUITools.DestroyImmediate(go);
 				}

@@ -59,7 +59,14 @@ public static class Scenes
 		uiRoot.SetActive(true);
 	}
 
-	/// <summary>"MapEditor": the editor's root with the window panel, its block grid and the palette.</summary>
+	/// <summary>The palette's buttons: one a map object's prefab (Prefab/MapEditor/NAME), as the map files name them.</summary>
+	public static readonly string[] paletteNames = {
+		"Obstacle", "Coin", "Coin50", "Coin100", "Jewel", "Human", "Hunter", "Warning", "Shield", "Booster", "BonusStage"
+	};
+
+	/// <summary>"MapEditor": the editor's root with the window panel, its block grid and the palette. The palette
+	/// runs down the left edge (buttons tagged "Object", 50 apart from y 600); the window shows one block
+	/// (1136 x 640 at 0.75) centred at (690, 320), the next blocks to its right.</summary>
 	public static void BuildMapEditor() {
 		GameObject editorRoot = new GameObject("UI Root (2D)_MapEditor");
 		editorRoot.SetActive(false);
@@ -67,10 +74,33 @@ public static class Scenes
 		Camera cam = Attach<Camera>(r, "Camera");
 		cam.tag = "MainCamera";
 		Attach<MapEditorScale>(r, "Palette");
+		r.Find("Palette/Container - Left").localPosition = new Vector3(40f, 0f, 0f);
+		for (int i = 0; i < paletteNames.Length; i++)
+			Box(r, "Palette/Container - Left/Left Scroll View/Grid/" + paletteNames[i], "Object", 40f, 40f).localPosition = new Vector3(0f, 600f - 50f * i, 0f);
+		Transform window = r.Find("Window Panel");
+		window.localPosition = new Vector3(690f, 320f, 0f);
+		window.localScale = new Vector3(0.75f, 0.75f, 1f);
 		Attach<DrawGrid>(r, "Window Panel/Other/Grid");
-		Attach<MapEditorGrid>(r, "Window Panel/Scroll View/UIGrid").backgroundPrefab = Prefab("Background");
+		// The temp layer, which a dragged object follows, spans the whole screen.
+		Box(r, "Window Panel/Other/Temp", "Background_Temp", 2f * Screen.width, 2f * Screen.height);
+		// The block prefab: a block-sized collider and the Object layer its map objects go under.
+		GameObject block = Prefab("Background");
+		block.tag = "Background";
+		block.GetComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 0f);
+		block.transform.Find("Object");
+		MapEditorGrid grid = Attach<MapEditorGrid>(r, "Window Panel/Scroll View/UIGrid");
+		grid.backgroundPrefab = block;
+		grid.GetComponent<UIGrid>().cellWidth = Screen.width;
 		Attach<MouseManager>(r, "Window Panel").cam = cam;
 		editorRoot.SetActive(true);
+	}
+
+	/// <summary>An object of the scene with the tag and a collider of that size, which the editor's raycasts hit.</summary>
+	static Transform Box(Transform root, string path, string tag, float width, float height) {
+		Transform t = root.Find(path);
+		t.tag = tag;
+		t.GetComponent<BoxCollider>().size = new Vector3(width, height, 0f);
+		return t;
 	}
 
 	/// <summary>A prefab of the scene's wiring: the blank placeholder of missing art.</summary>

@@ -6,7 +6,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	/// <summary>Pixel-perfect: a screen point is the same world point.</summary>
+	/// <summary>Pixel-perfect: a screen point is the same world point; rays start on the UI camera's near plane,
+	/// 10 in front of the UI.</summary>
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 1f;
@@ -22,7 +23,7 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -1000f), Vector3.forward); }
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -10f), Vector3.forward); }
 	}
 
 	public class AudioListener : Behaviour
