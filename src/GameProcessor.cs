@@ -1924,7 +1924,7 @@ public class GameProcessor : MonoBehaviour {
 	}
 
 	private void BirdGroupButton () {
-		GoSelectBirdGroup ();
+		CheckResetTimeBirdGroup (string.Empty);
 	}
 	
 	private void RespResetTimeCheckBirdGroupSuccess(string json) {

@@ -218,7 +218,7 @@ public class Title : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Any group other than Cure, including Nothing, falls into the else branch and is forced to
+	/// Any group other than Cure, including Nothing, falls into the else branch and is drawn as
 	/// Infect. The "active" sprite is lit on the side that is not chosen. The select backdrop is
 	/// mirrored in x and flipped to sit behind the chosen side.
 	/// </summary>
@@ -239,8 +239,6 @@ public class Title : MonoBehaviour {
 		}
 		else
 		{
-			GameData.Instance.save.birdGroup = BirdGroup.Infect;
-
 			cureModeActiveSprite.enabled = true;
 			infectModeActiveSprite.enabled = false;
 			
@@ -338,7 +336,7 @@ public class Title : MonoBehaviour {
 				= GameUtil.GetTextFormatValue("title_userinfo_people", new object[1]{played});
 
 		// With no group chosen, all three title widgets are hidden. SetBirdGroupActive, called at
-		// the end, still converts Nothing to Infect in the save.
+		// the end, draws Nothing as Infect but leaves the save at Nothing until one is chosen.
 		if (GameData.Instance.save.birdGroup == BirdGroup.Nothing)
 		{
 			birdGroupMarkSprite.enabled = false;
