@@ -53,6 +53,10 @@ public static class Scenes
 		birdManager.warningPrefabObj = Pool(r, "Root/Warning", "Warning", 3);
 		Attach<BirdSmog>(r, "Root/BirdSmoke").prefabObj = Pool(r, "Root/BirdSmoke", "BirdSmog", 10);
 		Attach<Magnetic>(r, "Root/Bird/Magnetic");
+		// The opponent's bird prefab (Lobby.CreateUserBird): its sprite as drawn and the animation's frame suffix.
+		Transform multiBird = Prefab("Prefab/MultiBird").transform;
+		Attach<UISprite>(multiBird, "Bird/Sprite (bird)").spriteName = SetBirdInfo.cureSpriteName[0];
+		Attach<BirdMultiPlayer>(multiBird, "Bird/Sprite (bird)").nameSuffix = new[] { "01" };
 		foreach (System.Reflection.FieldInfo f in typeof(GameProcessor).GetFields())
 			if (f.FieldType == typeof(AudioClip)) f.SetValue(game, Resources.Load(f.Name, typeof(AudioClip)));
 
