@@ -10,10 +10,6 @@ namespace UnityEngine
 	/// 10 in front of the UI.</summary>
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 1f;
-		public bool orthographic = true;
-		public float depth;
-		public Color backgroundColor;
 
 		public static Camera main {
 			get {
@@ -22,13 +18,7 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -10f), Vector3.forward); }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1f;
 	}
 
 	public class AudioSource : Behaviour
@@ -52,8 +42,6 @@ namespace UnityEngine
 
 		public Material sharedMaterial = new Material();
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		/// <summary>Reading it makes this renderer's own copy of the shared material, as the engine does.</summary>
 		public Material material {
@@ -64,9 +52,7 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 
 	public class ParticleSystem : Component
@@ -78,9 +64,7 @@ namespace UnityEngine
 		public float startSize = 1f;
 		public float startSpeed = 1f;
 		public float startLifetime = 1f;
-		public float emissionRate = 10f;
 		public Color startColor = Color.white;
-		public bool enableEmission = true;
 
 		public void Play() { isPlaying = true; isPaused = false; }
 		public void Stop() { isPlaying = false; isPaused = false; }
@@ -136,7 +120,6 @@ namespace UnityEngine
 			}
 			return hits.ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity); }
 	}
 
 	public class Collider2D : Behaviour
@@ -186,10 +169,4 @@ namespace UnityEngine
 		public Collider2D collider;
 	}
 
-	public class Rigidbody2D : Component
-	{
-		public Vector2 velocity;
-		public float gravityScale = 1f;
-		public bool isKinematic;
-	}
 }

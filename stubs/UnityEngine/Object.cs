@@ -10,15 +10,12 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum HideFlags { None, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		string objectName = "";
 		internal bool destroyed;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public HideFlags hideFlags { get; set; }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public static bool operator ==(Object a, Object b) {
@@ -109,7 +106,6 @@ namespace UnityEngine
 			SetActive(value);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Component AddComponent(Type type) {
 			Component c = (Component)Activator.CreateInstance(type);
@@ -158,10 +154,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver! (" + name + ")");
 		}
-		public void BroadcastMessage(string method, object value, SendMessageOptions options) {
-			SendMessage(method, value, options);
-			foreach (Transform t in trans.children.ToArray()) t.gameObject.BroadcastMessage(method, value, options);
-		}
 
 		/// <summary>Finds an object by name or path; a path below an existing root creates its missing elements.</summary>
 		public static GameObject Find(string path) {
@@ -173,7 +165,6 @@ namespace UnityEngine
 			return parts.Length == 1 ? root : root.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return Host.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
 		/// <summary>Copies the object with its children and its components' fields.</summary>
 		internal GameObject Clone(Transform parent) {
@@ -245,7 +236,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
@@ -255,7 +245,6 @@ namespace UnityEngine
 		public void SendMessage(string method) { owner.SendMessage(method); }
 		public void SendMessage(string method, object value) { owner.SendMessage(method, value); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { owner.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method, object value, SendMessageOptions options) { owner.BroadcastMessage(method, value, options); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -313,7 +302,6 @@ namespace UnityEngine
 		}
 		static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public void Translate(Vector3 v) { localPosition += v; }
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
@@ -335,7 +323,6 @@ namespace UnityEngine
 			return t;
 		}
 		[Obsolete] public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf(p)); }
 	}
 
 	public class Behaviour : Component
@@ -390,14 +377,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class WaitForEndOfFrame : YieldInstruction { }
-
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 }

@@ -13,18 +13,13 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float unscaledDeltaTime { get { return GameManagerFrame; } }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
-		const float GameManagerFrame = 1f / 60f;
+		const float FRAME = 1f / 60f;
 
-		internal static void Reset() { timeScale = 1f; deltaTime = 0f; time = 0f; realtimeSinceStartup = 0f; frameCount = 0; }
+		internal static void Reset() { timeScale = 1f; deltaTime = 0f; time = 0f; }
 		internal static void Advance() {
-			frameCount++;
-			deltaTime = GameManagerFrame * timeScale;
+			deltaTime = FRAME * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += GameManagerFrame;
 		}
 	}
 
@@ -39,7 +34,7 @@ namespace UnityEngine
 		public int tapCount;
 	}
 
-	public enum KeyCode { None, Escape, Backspace, Return, Space, Menu = 319 }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>Touches, mouse and keys of this frame, as the host feeds them.</summary>
 	public static class Input
@@ -49,7 +44,6 @@ namespace UnityEngine
 		static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
 
 		public static Vector3 mousePosition;
-		public static bool multiTouchEnabled = true;
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
@@ -57,8 +51,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int b) { return down[b]; }
 		public static bool GetMouseButtonUp(int b) { return up[b]; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 
 		/// <summary>Host: a touch and the matching mouse button 0 event for the next frame.</summary>
 		public static void Feed(TouchPhase phase, float x, float y, int fingerId = 0) {
@@ -87,13 +79,7 @@ namespace UnityEngine
 	{
 		public static int width = 1136;
 		public static int height = 640;
-		public static int sleepTimeout;
-		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; }
-
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -102,10 +88,7 @@ namespace UnityEngine
 		/// <summary>Setting: GAME_OFFLINE=1 makes the network unreachable.</summary>
 		public static NetworkReachability internetReachability = Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1"
 			? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor;
 		public static int targetFrameRate;
-		public static bool runInBackground;
 		public static string loadedLevelName = "";
 
 		/// <summary>The folder of saved data: the setting GAME_DATA_DIR, else save/ in the working folder.</summary>
@@ -116,7 +99,6 @@ namespace UnityEngine
 				return dir;
 			}
 		}
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 
 		public static void LoadLevel(string name) { Host.LoadLevel(name); }
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
@@ -168,8 +150,6 @@ namespace UnityEngine
 	{
 		/// <summary>A local id: the machine's name.</summary>
 		public static string deviceUniqueIdentifier { get { return "local-" + Environment.MachineName; } }
-		public static string deviceModel { get { return "host"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public class TextAsset : Object
@@ -189,8 +169,6 @@ namespace UnityEngine
 	{
 		public float length;
 	}
-
-	public class Sprite : Object { }
 
 	public class Shader : Object
 	{
