@@ -49,7 +49,8 @@ public class UnityAdsManager : Immortal<UnityAdsManager> {
 				GameManager.gameProcessor.EndFreeCoinAD();
 				break;
 			case AdsAfterKind.REVIVAL:
-				GameManager.gameProcessor.PlayBirdRevival();
+				// the watched ad gives a spin of the roulette, whose prize comes with the revival
+				GameManager.gameProcessor.PlayRoulette();
 				break;
 			}
 		} else if (adsAfterKind == AdsAfterKind.REVIVAL) {

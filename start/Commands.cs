@@ -22,7 +22,7 @@ public static class Commands
 			case "release": Touch(TouchPhase.Ended, w); Host.Frames(1); break;
 			case "key": UnityEngine.Input.FeedKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Host.Frames(1); break;
 			case "click": Click(w, output); break;
-			case "hit": Hit(w[1]); break;
+			case "hit": Hit(w[1], w.Length > 2 ? w[2] : null); break;
 			case "pause": Host.Pause(true); Host.Frames(1); break;
 			case "resume": Host.Pause(false); Host.Frames(1); break;
 			case "dump": Dump(w.Length > 1 ? string.Join(" ", w.Skip(1)) : null, output); break;
@@ -58,13 +58,17 @@ public static class Commands
 			.SelectMany(x => x).ToArray();
 	}
 
-	/// <summary>The physics host: a blank object with the tag and a trigger collider touches the bird.</summary>
-	static void Hit(string tag) {
+	/// <summary>The physics host: an object with the tag and a trigger collider touches the bird. It is the scene's
+	/// thing of that name (blank where the scene wires none), showing the sprite when one is named.</summary>
+	static void Hit(string tag, string sprite) {
 		GameObject bird = GameObject.Find("UI Root/Root/Bird/Sprite (bird)");
 		Transform parent = GameObject.Find("UI Root/Root/Obstacle").transform;
-		GameObject thing = new GameObject(tag);
+		GameObject thing = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(tag, typeof(GameObject)));
+		thing.name = tag;
 		thing.tag = tag;
 		thing.transform.parent = parent;
+		thing.SetActive(true);
+		if (sprite != null) thing.GetComponent<UISprite>().spriteName = sprite;
 		thing.transform.position = bird != null ? bird.transform.position : Vector3.zero;
 		thing.AddComponent<BoxCollider2D>().isTrigger = true;
 		Host.Frames(1);

@@ -57,6 +57,12 @@ public static class Scenes
 		Transform multiBird = Prefab("Prefab/MultiBird").transform;
 		Attach<UISprite>(multiBird, "Bird/Sprite (bird)").spriteName = SetBirdInfo.cureSpriteName[0];
 		Attach<BirdMultiPlayer>(multiBird, "Bird/Sprite (bird)").nameSuffix = new[] { "01" };
+		BoxCollider2D startLine = Attach<BoxCollider2D>(r, "Root/StartLine");
+		startLine.tag = "Start_Line";
+		startLine.isTrigger = true;
+		startLine.size = new Vector2(20f, 640f);
+		Thing<Human>("Human", "civilian_001");
+		Thing<Hunter>("Hunter", "hunter_001");
 		foreach (System.Reflection.FieldInfo f in typeof(GameProcessor).GetFields())
 			if (f.FieldType == typeof(AudioClip)) f.SetValue(game, Resources.Load(f.Name, typeof(AudioClip)));
 
@@ -110,6 +116,16 @@ public static class Scenes
 	/// <summary>A prefab of the scene's wiring: the blank placeholder of missing art.</summary>
 	static GameObject Prefab(string name) {
 		return Resources.Load(name) as GameObject;
+	}
+
+	/// <summary>What the physics host's "hit" brings for a tag whose script animates a sprite: the sprite and the
+	/// script's frames, as the map's prefab holds them. Kept inactive so that it wakes below its parent.</summary>
+	static void Thing<T>(string tag, string sprite) where T : SpriteAnimation {
+		GameObject prefab = (GameObject)Resources.Load(tag, typeof(GameObject));
+		if (prefab.GetComponents<T>().Length > 0) return;
+		prefab.SetActive(false);
+		prefab.AddComponent<UISprite>().spriteName = sprite;
+		prefab.AddComponent<T>().nameSuffix = new[] { "01" };
 	}
 
 	/// <summary>A PrefabSpawner at the path whose one cache holds the named prefab; gives the prefab.</summary>

@@ -246,5 +246,6 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 		/// <summary>Int range: max exclusive.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+		public static int seed { set { random = new System.Random(value); } }
 	}
 }
