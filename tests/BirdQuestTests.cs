@@ -13,8 +13,6 @@ public class BirdQuestTests
 	static string Slot(int slot) { return Grid + "/Item " + slot / 3 + "/Item " + slot % 3; }
 	static string Tab(string tab) { return "click \"" + Grid + "\" TapBirdKindButton \"UI Root/UI/SelectBird/Other/Tap/Sprite (" + tab + ")\""; }
 	static string Pick(int slot) { return "click \"" + Grid + "\" SelectBirdButton \"" + Slot(slot) + "/Sprite (button)\""; }
-	static string SpriteName(string path) { return Play.Find(path).GetComponent<UISprite>().spriteName; }
-	static bool Shown(string path) { return Play.Find(path).GetComponent<UISprite>().enabled; }
 
 	[Fact]
 	public void BuyABoosterBirdWithCoinsAndFlyIt() {
@@ -46,7 +44,7 @@ public class BirdQuestTests
 
 		Play.Run("click \"UI Root/Root\" GoStartGame\nwait 8\ntap 500 300\nwait 1");
 		Assert.Equal(GamePlayState.Play, GameManager.gamePlayState);
-		Assert.Equal("2_cure_50m_bird_001_01", SpriteName("UI Root/Root/Bird/Sprite (bird)"));
+		Assert.Equal("2_cure_50m_bird_001_01", Play.SpriteName("UI Root/Root/Bird/Sprite (bird)"));
 
 		Play.Start(keepSave: true);
 		Assert.Equal(10000, GameData.Instance.save.haveCoin);
@@ -101,10 +99,10 @@ public class BirdQuestTests
 			GameData.Instance.save.SavePlayData();
 		});
 		Play.Run("wait 5\nclick \"UI Root/Root\" SelectBirdGroup \"UI Root/UI/SelectBirdGroup/Select/Sprite (box)/Sprite (select_infect)\"\n" + PopupOk + "\nwait 1");
-		Assert.False(Shown("UI Root/UI/Title/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
+		Assert.False(Play.Shown("UI Root/UI/Title/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
 		Play.Run("click \"UI Root/Root\" GoQuest");
 		Assert.Equal("2999 / 3000", Play.Label(Quests + "/item a06/Explain/Sprite (bar)/Label"));
-		Assert.True(Shown(Quests + "/item a06/Sprite (reward)/Sprite (block)"));
+		Assert.True(Play.Shown(Quests + "/item a06/Sprite (reward)/Sprite (block)"));
 		Play.Run("click \"" + Quests + "\" GetReward \"" + Quests + "/item a06/Sprite (reward)\"");
 		Assert.Equal(0, GameData.Instance.save.haveCoin);
 
@@ -118,22 +116,22 @@ public class BirdQuestTests
 		Play.Run("click \"UI Root/Root\" ConfirmPopup2Button \"UI Root/UI/Popup/Confirm2/Sprite (box)/Sprite (ok)\"\nwait 1");
 		Assert.Equal("Quest cleared: Coin Collector I!", Play.Label("UI Root/UI/Popup/Confirm2/Sprite (box)/Sprite (text)/Label (text)"));
 		Play.Run("click \"UI Root/Root\" ConfirmPopup2Button \"UI Root/UI/Popup/Confirm2/Sprite (box)/Sprite (ok)\"\nwait 1\nclick \"UI Root/Root\" GoHomeByMenu2\nwait 2");
-		Assert.True(Shown("UI Root/UI/Title/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
+		Assert.True(Play.Shown("UI Root/UI/Title/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
 
 		Play.Run("click \"UI Root/Root\" GoQuest\nclick \"" + Quests + "\" SelectQuest \"UI Root/UI/Quest/Other/Button (quest)/Sprite (clear)\"");
 		Assert.Equal("3000 / 3000", Play.Label(Quests + "/item b06/Explain/Sprite (bar)/Label"));
-		Assert.False(Shown(Quests + "/item b06/Sprite (reward)/Sprite (block)"));
+		Assert.False(Play.Shown(Quests + "/item b06/Sprite (reward)/Sprite (block)"));
 		string claim = "click \"" + Quests + "\" GetReward \"" + Quests + "/item b06/Sprite (reward)\"";
 		Play.Run(claim);
 		Assert.Equal(501, GameData.Instance.save.haveCoin);
-		Assert.Equal("btn_orange_001", SpriteName(Quests + "/item b06/Sprite (reward)"));
+		Assert.Equal("btn_orange_001", Play.SpriteName(Quests + "/item b06/Sprite (reward)"));
 		Play.Run(claim);
 		Assert.Equal(501, GameData.Instance.save.haveCoin);
 
 		Play.Start(keepSave: true);
 		Play.Run("wait 5");
 		Assert.Equal(501, GameData.Instance.save.haveCoin);
-		Assert.False(Shown("UI Root/UI/Title/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
+		Assert.False(Play.Shown("UI Root/UI/Title/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
 		Assert.Empty(Host.errors);
 	}
 }

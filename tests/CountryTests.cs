@@ -10,10 +10,6 @@ public class CountryTests
 	const string Box = Country + "/Info/Sprite (country_box)/";
 	const string Rank = Country + "/Ranking/Rank/";
 
-	static string Click(string target, string method, string button = null) {
-		return "click \"" + target + "\" " + method + (button == null ? "" : " \"" + button + "\"") + "\nwait 1\n";
-	}
-
 	static UILabel RankLabel(int item, string column) {
 		return Play.Find(Rank + "Grid/Item " + item + "/Sprite (" + column + ")/Label").GetComponent<UILabel>();
 	}
@@ -30,7 +26,7 @@ public class CountryTests
 	[Fact]
 	public void CityScreenShowsThePlayersCityAndItsRanking() {
 		Play.ToTitle("infect");
-		Play.Run(Click("UI Root/Root", "GoCountry"));
+		Play.Run(Play.Click("UI Root/Root", "GoCountry"));
 
 		Assert.True(Play.Active(Country));
 		Assert.False(Play.Active("UI Root/UI/Title"));
@@ -48,9 +44,9 @@ public class CountryTests
 	[Fact]
 	public void JoiningACityListsThePlayerAndLocksTheChoiceWhileFreeGamesLast() {
 		Play.ToTitle("infect");
-		Play.Run(Click("UI Root/Root", "GoCountry") +
-			Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (right_button)") +
-			Click(Country, "SelectCityButton"));
+		Play.Run(Play.Click("UI Root/Root", "GoCountry") +
+			Play.Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (right_button)") +
+			Play.Click(Country, "SelectCityButton"));
 		string me = GameData.Instance.save.nickname;
 
 		Assert.Equal("Joined", Play.Label(Country + "/Other/Button (country)/Sprite (select)/Label"));
@@ -58,11 +54,11 @@ public class CountryTests
 		Assert.Equal("Kestrel 300;" + me + " 0;", Ranking());
 
 		// while the free games last, other cities stay shut
-		Play.Run(Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (left_button)"));
+		Play.Run(Play.Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (left_button)"));
 		Assert.Equal("You cannot look at other cities while your free games last.", Play.Label("UI Root/UI/Popup/Confirm/Sprite (box)/Sprite (text)/Label (text)"));
 
 		// back on the title, the city screen opens on the city joined, counted with the player
-		Play.Run(Click("UI Root/Root", "ConfirmPopupButton", "UI Root/UI/Popup/Confirm/Sprite (ok)") + Click("UI Root/Root", "GoTitle") + Click("UI Root/Root", "GoCountry"));
+		Play.Run(Play.Click("UI Root/Root", "ConfirmPopupButton", "UI Root/UI/Popup/Confirm/Sprite (ok)") + Play.Click("UI Root/Root", "GoTitle") + Play.Click("UI Root/Root", "GoCountry"));
 		Assert.Equal("33 players", Play.Label(Box + "Sprite (box2_up)/Label (people)"));
 		Assert.Equal("Total: Infect 13", Play.Label(Country + "/Info/Infect/Label (total)"));
 		Assert.Empty(Host.errors);
@@ -71,7 +67,7 @@ public class CountryTests
 	[Fact]
 	public void BrowsingCitiesSplitsTheBarAndAnEmptyCityShowsHalfAndHalf() {
 		Play.ToTitle("cure");
-		Play.Run(Click("UI Root/Root", "GoCountry") + Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (left_button)"));
+		Play.Run(Play.Click("UI Root/Root", "GoCountry") + Play.Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (left_button)"));
 
 		Assert.Equal("0 players", Play.Label(Box + "Sprite (box2_up)/Label (people)"));
 		Assert.Equal("50%", Play.Label(Box + "Sprite (box2_down)/Label (infect)"));
@@ -79,7 +75,7 @@ public class CountryTests
 		Assert.Equal("", Ranking());
 		Assert.True(Play.Find(Country + "/Info/Cure/User/Sprite (box0)/Sprite (empty)").GetComponent<UISprite>().enabled);
 
-		Play.Run(Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (left_button)"));
+		Play.Run(Play.Click(Country, "SearchOtherCityButton", Country + "/Other/Sprite (left_button)"));
 		Assert.Equal("37%", Play.Label(Box + "Sprite (box2_down)/Label (infect)"));
 		Assert.Equal("63%", Play.Label(Box + "Sprite (box2_down)/Label (cure)"));
 		Assert.Equal("Cure Total", RankLabel(0, "total").text);
@@ -90,12 +86,12 @@ public class CountryTests
 	[Fact]
 	public void RankingButtonAlternatesThePreviousRoundAndTheCurrentOne() {
 		Play.ToTitle("infect");
-		Play.Run(Click("UI Root/Root", "GoCountry") + Click(Country, "ShowBeforeRankingButton"));
+		Play.Run(Play.Click("UI Root/Root", "GoCountry") + Play.Click(Country, "ShowBeforeRankingButton"));
 
 		Assert.Equal("This Round", Play.Label(Rank + "Sprite (before_rank)/Label"));
 		Assert.Equal("Crow 1500;Rook 990;", Ranking());
 
-		Play.Run(Click(Country, "ShowBeforeRankingButton"));
+		Play.Run(Play.Click(Country, "ShowBeforeRankingButton"));
 		Assert.Equal("Last Round", Play.Label(Rank + "Sprite (before_rank)/Label"));
 		Assert.Equal("Crow 820;Magpie 640;Raven 415;", Ranking());
 		Assert.Empty(Host.errors);
@@ -111,13 +107,13 @@ public class CountryTests
 		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port + "/");
 
 		// the city request has no onError: nothing happens, the title stays
-		Play.Run(Click("UI Root/Root", "GoCountry"));
+		Play.Run(Play.Click("UI Root/Root", "GoCountry"));
 		Assert.False(Play.Active(Country));
 		Assert.True(Play.Active("UI Root/UI/Title"));
 		Assert.False(Play.Active("UI Root/UI/Popup/Confirm"));
 
 		// more games has one: the network popup
-		Play.Run(Click("UI Root/Root", "GoMoreGame"));
+		Play.Run(Play.Click("UI Root/Root", "GoMoreGame"));
 		Assert.True(Play.Active("UI Root/UI/Popup/Confirm"));
 		Assert.Equal("Cannot connect to the network. Please try again later.", Play.Label("UI Root/UI/Popup/Confirm/Sprite (box)/Sprite (text)/Label (text)"));
 		Assert.Empty(Host.errors);

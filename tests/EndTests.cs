@@ -25,14 +25,6 @@ public class EndTests
 
 	static void PastNotices() { while (Play.Active(Popup2)) Play.Run(Root + "ConfirmPopup2Button"); }
 
-	static string Printed(Action a) {
-		TextWriter console = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { a(); } finally { Console.SetOut(console); }
-		return w.ToString();
-	}
-
 	[Fact]
 	public void GameOverContinuesByAnAdIntoTheRoulette() {
 		Play.ToTitle();
@@ -122,7 +114,7 @@ public class EndTests
 		Assert.Equal(meters + "m", Play.Label(Result + "Sprite (high)/Highscore/Label (value2)"));
 
 		Play.Run(Root + "GoHomeByMenu2\nwait 1");
-		Assert.Contains("Player " + meters + "\n", Printed(() => Play.Run(Root + "GoRanking")));
+		Assert.Contains("Player " + meters + "\n", Play.Printed(Root + "GoRanking"));
 		Assert.Equal("50", Play.Label("UI Root/UI/Title/Other/Sprite (coin_box)/Label (coin)"));
 		Play.Start(keepSave: true);
 		Play.Run("wait 5");
@@ -156,7 +148,7 @@ public class EndTests
 			Play.Run(game == 1 ? Root + "GoStartGame\nwait 8\ntap 500 300" : "wait 8\ntap 500 300");
 			Crash();
 			ToResult();
-			string printed = Printed(() => Play.Run(Root + "GoStartGameByMenu2\nwait 1"));
+			string printed = Play.Printed(Root + "GoStartGameByMenu2\nwait 1");
 			Assert.Equal(game == GameData.Basic.ADMOB_MOVIEW_SHOW_NUM, printed.Contains("[AdMob] interstitial"));
 		}
 		Assert.Empty(Host.errors);

@@ -38,12 +38,31 @@ static class Play
 		return output.ToString();
 	}
 
+	/// <summary>What the commands (or the action) printed, with what the engine and the stand-ins printed.</summary>
+	public static string Printed(string commands) { return Printed(() => Run(commands)); }
+	public static string Printed(Action act) {
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try { act(); } finally { Console.SetOut(console); }
+		return printed.ToString();
+	}
+
+	/// <summary>The command of a button wired in the scene, then a second of game time.</summary>
+	public static string Click(string target, string method, string button = null) {
+		return "click \"" + target + "\" " + method + (button == null ? "" : " \"" + button + "\"") + "\nwait 1\n";
+	}
+
 	public static GameObject Find(string path) { return GameObject.Find(path); }
 
 	public static bool Active(string path) {
 		GameObject g = GameObject.Find(path);
 		return g != null && g.activeInHierarchy;
 	}
+
+	public static bool Shown(string path) { return GameObject.Find(path).GetComponent<UISprite>().enabled; }
+
+	public static string SpriteName(string path) { return GameObject.Find(path).GetComponent<UISprite>().spriteName; }
 
 	public static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 

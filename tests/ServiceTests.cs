@@ -7,16 +7,6 @@ using Xunit;
 /// once, analytics events, the come-back notification on pause and quit.</summary>
 public class ServiceTests
 {
-	/// <summary>What the service stand-ins print (the platform's screens, notifications) while the commands run.</summary>
-	static string Printed(string commands) { return Printed(() => Play.Run(commands)); }
-	static string Printed(Action act) {
-		TextWriter was = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try { act(); } finally { Console.SetOut(was); }
-		return printed.ToString();
-	}
-
 	[Fact]
 	public void LeaderboardAndAchievementsShowWhatTheRunReported() {
 		Play.ToTitle();
@@ -27,7 +17,7 @@ public class ServiceTests
 		string meters = Play.Label("UI Root/UI/Result/Sprite (box)/Sprite (now)/Distance/Sprite/Label (value1)").TrimEnd('m');
 		Assert.NotEqual("0", meters);
 
-		string shown = Printed("click \"UI Root/Root\" GoRanking\nclick \"UI Root/Root\" GoAchievement");
+		string shown = Play.Printed("click \"UI Root/Root\" GoRanking\nclick \"UI Root/Root\" GoAchievement");
 		Assert.Contains("[Leaderboards] YOUR_LEADERBOARD_ID_DISTANCE Player " + meters + "\n", shown);
 		Assert.Contains("[Achievements] YOUR_ACHIEVEMENT_ID_PLAY_COUNT_INFECT_1 100% completed\n", shown);
 		Assert.Empty(Host.errors);
@@ -39,7 +29,7 @@ public class ServiceTests
 		Application.internetReachability = NetworkReachability.NotReachable;
 		try {
 			// coming back from the background reads the network again
-			string shown = Printed("pause\nresume\nclick \"UI Root/Root\" GoRanking\nclick \"UI Root/Root\" GoAchievement");
+			string shown = Play.Printed("pause\nresume\nclick \"UI Root/Root\" GoRanking\nclick \"UI Root/Root\" GoAchievement");
 			Assert.DoesNotContain("[Leaderboards]", shown);
 			Assert.DoesNotContain("[Achievements]", shown);
 			Assert.True(Play.Active("UI Root/UI/Popup/Confirm"));
@@ -60,8 +50,8 @@ public class ServiceTests
 		Assert.Empty(analytics.pendingHits);
 
 		string comeBack = "[Notification] #2 in 86400 s: BirdVsZombie - Your flock is waiting. Come back and fly!\n";
-		Assert.Equal(comeBack, Printed("pause"));
-		Assert.Equal(comeBack, Printed(Host.Quit));	// what the start does on quit
+		Assert.Equal(comeBack, Play.Printed("pause"));
+		Assert.Equal(comeBack, Play.Printed(Host.Quit));	// what the start does on quit
 		Assert.Empty(Host.errors);
 	}
 
@@ -90,12 +80,12 @@ public class ServiceTests
 		try {
 			string url = server.Start(0, file);
 			Play.Start(beforeLoad: () => Environment.SetEnvironmentVariable("GAME_SERVER_URL", url));
-			Assert.Equal("[Notification] #2 in 2700 s: BirdVsZombie - Your flock is waiting. Come back and fly!\n", Printed("wait 5\npause"));
+			Assert.Equal("[Notification] #2 in 2700 s: BirdVsZombie - Your flock is waiting. Come back and fly!\n", Play.Printed("wait 5\npause"));
 
 			// no server: the push time the game starts with and its own text
 			server.Stop();
 			Play.Start(beforeLoad: () => Environment.SetEnvironmentVariable("GAME_SERVER_URL", url));
-			Assert.Equal("[Notification] #2 in 86400 s: BirdVsZombie - " + GameUtil.GetTextValue("push_game") + "\n", Printed("wait 5\npause"));
+			Assert.Equal("[Notification] #2 in 86400 s: BirdVsZombie - " + GameUtil.GetTextValue("push_game") + "\n", Play.Printed("wait 5\npause"));
 		} finally {
 			server.Stop();
 			File.Delete(file);

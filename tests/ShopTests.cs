@@ -13,26 +13,9 @@ public class ShopTests
 	const string FreeCoin = "UI Root/UI/Title/Sprite (left_back)/Sprite (free_coin)";
 	const string Review = "UI Root/UI/Review";
 
-	static string Click(string target, string method, string button = null) {
-		return "click \"" + target + "\" " + method + (button == null ? "" : " \"" + button + "\"") + "\nwait 1\n";
-	}
-
 	static string ConfirmText() { return Play.Label(Confirm + "/Sprite (box)/Sprite (text)/Label (text)"); }
 
-	static string Ok() { return Click(Root, "ConfirmPopupButton", Confirm + "/Sprite (ok)"); }
-
-	// what the commands printed, with what the engine printed (opened addresses)
-	static string Printed(string commands) {
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try {
-			printed.Write(Play.Run(commands));
-		} finally {
-			Console.SetOut(console);
-		}
-		return printed.ToString();
-	}
+	static string Ok() { return Play.Click(Root, "ConfirmPopupButton", Confirm + "/Sprite (ok)"); }
 
 	// the clock moves on: a saved end time comes that much nearer
 	static void Later(string key, TimeSpan time) {
@@ -42,9 +25,9 @@ public class ShopTests
 
 	// opens the shop on a tab and the buy popup of one item, and buys it
 	static string Buy(string tab, int item) {
-		return Click(Shop, "TapKindButton", Shop + "/Other/Tap/Sprite (" + tab + ")") +
-			Click(Shop, "BuyPopupButton", Shop + "/Other/List (" + tab + ")/Sprite (box0)_" + item + "/Sprite (button)") +
-			Click(Shop, "BuyButton");
+		return Play.Click(Shop, "TapKindButton", Shop + "/Other/Tap/Sprite (" + tab + ")") +
+			Play.Click(Shop, "BuyPopupButton", Shop + "/Other/List (" + tab + ")/Sprite (box0)_" + item + "/Sprite (button)") +
+			Play.Click(Shop, "BuyButton");
 	}
 
 	static string Coins() { return Play.Label(Shop + "/Other/Info (jewel_coin)/Coin/Label"); }
@@ -53,16 +36,16 @@ public class ShopTests
 	[Fact]
 	public void SettingsOpenTheLinksAndClearTheSave() {
 		Play.ToTitle();
-		Play.Run(Click(Root, "UseFreeCoinAD") + Ok());
+		Play.Run(Play.Click(Root, "UseFreeCoinAD") + Ok());
 		Assert.Equal(100, PlayerPrefs.GetInt("HaveCoin"));
 
-		string printed = Printed(Click(Root, "GoSetting") + Click(Root, "GoFacebook") + Click(Root, "GoMoreGame"));
+		string printed = Play.Printed(Play.Click(Root, "GoSetting") + Play.Click(Root, "GoFacebook") + Play.Click(Root, "GoMoreGame"));
 		Assert.True(Play.Active("UI Root/UI/Setting"));
 		Assert.False(Play.Active("UI Root/UI/Title"));
 		Assert.Contains("[OpenURL] https://www.facebook.com/", printed);
 		Assert.Contains("[OpenURL] https://example.com/more-games", printed);
 
-		Play.Run(Click(Root, "SaveDataClear") + Click(Root, "GoTitle"));
+		Play.Run(Play.Click(Root, "SaveDataClear") + Play.Click(Root, "GoTitle"));
 		Assert.Equal("0", Play.Label("UI Root/UI/Title/Other/Sprite (coin_box)/Label (coin)"));
 		Assert.True(Play.Active(FreeCoin));
 
@@ -75,7 +58,7 @@ public class ShopTests
 	[Fact]
 	public void JewelPurchaseFailsUnpaid() {
 		Play.ToTitle();
-		Play.Run(Click(Root, "JewelCoin"));
+		Play.Run(Play.Click(Root, "JewelCoin"));
 		Assert.True(Play.Active(Shop));
 		Assert.Equal("9000", Play.Label(Shop + "/Other/List (jewel)/Sprite (box0)_4/Label (value)"));
 
@@ -91,7 +74,7 @@ public class ShopTests
 	public void JewelsArePaidOnlyWhenTheStorePaysAndBuyCoins() {
 		Play.ToTitle();
 		BillingStore.pays = true;
-		Play.Run(Click(Root, "JewelCoin") + Buy("jewel", 2));
+		Play.Run(Play.Click(Root, "JewelCoin") + Buy("jewel", 2));
 		Assert.Equal("You bought jewels.", ConfirmText());
 		Assert.Equal("1200", Jewels());
 
@@ -107,7 +90,7 @@ public class ShopTests
 	[Fact]
 	public void CoinsForJewelsWithTooFewJewelsAreRefused() {
 		Play.ToTitle();
-		Play.Run(Click(Root, "GoWirteReview") + Click(Root, "JewelCoin") + Buy("coin", 0));
+		Play.Run(Play.Click(Root, "GoWirteReview") + Play.Click(Root, "JewelCoin") + Buy("coin", 0));
 		Assert.Equal("You do not have enough jewels.", ConfirmText());
 		Assert.Equal("5", Jewels());
 		Assert.Equal("0", Coins());
@@ -119,7 +102,7 @@ public class ShopTests
 		Play.ToTitle();
 		Assert.True(Play.Active(Review));
 
-		string printed = Printed(Click(Root, "GoWirteReview"));
+		string printed = Play.Printed(Play.Click(Root, "GoWirteReview"));
 		Assert.False(Play.Active(Review));
 		Assert.Contains("[OpenURL] https://example.com/review", printed);
 		Assert.Equal("5", Play.Label("UI Root/UI/Title/UserInfo/Sprite (box1)/Sprite (box2)/JewelCoin/Label (jewel)"));
@@ -130,7 +113,7 @@ public class ShopTests
 	[Fact]
 	public void ClosedReviewPopupWaitsADay() {
 		Play.ToTitle();
-		Play.Run(Click(Root, "CloseReviewPopup"));
+		Play.Run(Play.Click(Root, "CloseReviewPopup"));
 		Assert.False(Play.Active(Review));
 
 		Play.Start(keepSave: true);
@@ -149,7 +132,7 @@ public class ShopTests
 		Play.ToTitle();
 		Assert.True(Play.Active(FreeCoin));
 
-		Play.Run(Click(Root, "UseFreeCoinAD"));
+		Play.Run(Play.Click(Root, "UseFreeCoinAD"));
 		Assert.Equal("You got 100 free coins!", ConfirmText());
 		Assert.False(Play.Active(FreeCoin));
 
@@ -160,7 +143,7 @@ public class ShopTests
 		Play.Run("pause\nresume\n");
 		Assert.True(Play.Active(FreeCoin));
 
-		Play.Run(Click(Root, "UseFreeCoinAD") + Ok() + Click(Root, "JewelCoin"));
+		Play.Run(Play.Click(Root, "UseFreeCoinAD") + Ok() + Play.Click(Root, "JewelCoin"));
 		Assert.Equal("200", Coins());
 		Assert.Empty(Host.errors);
 	}

@@ -13,8 +13,6 @@ public class TitleTests
 	const string Confirm = "UI Root/UI/Popup/Confirm";
 	const string GroupButton = "click \"UI Root/Root\" BirdGroupButton \"" + Title + "/Other/Sprite (bird_group)\"\nframes 2";
 
-	static bool Shown(string path) { return Play.Find(path).GetComponent<UISprite>().enabled; }
-	static string SpriteName(string path) { return Play.Find(path).GetComponent<UISprite>().spriteName; }
 
 	[Fact]
 	public void LogoThenTitleWithSavedBestsMoneyAndNotices() {
@@ -48,9 +46,9 @@ public class TitleTests
 		Assert.Equal("1234", Play.Label(UserInfo + "/JewelCoin/Label (coin)"));
 		Assert.Equal("56", Play.Label(UserInfo + "/JewelCoin/Label (jewel)"));
 		Assert.Equal("1234", Play.Label(Title + "/Other/Sprite (coin_box)/Label (coin)"));
-		Assert.Equal("cure_btn_001", SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
-		Assert.True(Shown(Title + "/Sprite (left_back)/Sprite (select_bird)/Sprite (notice)"));
-		Assert.True(Shown(Title + "/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
+		Assert.Equal("cure_btn_001", Play.SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
+		Assert.True(Play.Shown(Title + "/Sprite (left_back)/Sprite (select_bird)/Sprite (notice)"));
+		Assert.True(Play.Shown(Title + "/Sprite (left_back)/Sprite (quest)/Sprite (notice)"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -60,19 +58,19 @@ public class TitleTests
 		Play.Run("wait 5");
 		Assert.True(Play.Active(Group));
 		Assert.False(Play.Active(Cancel));		// the first choice cannot be skipped
-		Assert.False(Shown(Title + "/Other/Sprite (bird_group)"));
+		Assert.False(Play.Shown(Title + "/Other/Sprite (bird_group)"));
 
 		Play.Run("click \"UI Root/Root\" SelectBirdGroup \"" + Group + "/Select/Sprite (box)/Sprite (select_cure)\"");
 		Assert.StartsWith("You chose [FFFF00]Cure[-]. You can change your side again in 2", Play.Label("UI Root/UI/Popup/Select/Sprite (box)/Sprite (text)/Label (text)"));
 		Play.Run("click \"UI Root/Root\" SelectPopupButton \"UI Root/UI/Popup/Select/Sprite (box)/Sprite (select_ok)\"\nwait 1");
 		Assert.False(Play.Active(Group));
-		Assert.Equal("cure_btn_001", SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
+		Assert.Equal("cure_btn_001", Play.SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
 
 		Play.Start(keepSave: true);
 		Play.Run("wait 5");
 		Assert.False(Play.Active(Group));
 		Assert.Equal(BirdGroup.Cure, GameData.Instance.save.birdGroup);
-		Assert.Equal("cure_btn_001", SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
+		Assert.Equal("cure_btn_001", Play.SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
 		Assert.Empty(Host.errors);
 	}
 
