@@ -25,11 +25,8 @@ public static class Scenes
 	/// <summary>"Bird": UI Root with the UI (UIManager) and Root (GameProcessor, ObjectManager, GameTouch).</summary>
 	public static void BuildBird() {
 		new GameObject("FacebookManager").AddComponent<FacebookManager>();
-		GameObject uiRoot = new GameObject("UI Root");
-		uiRoot.SetActive(false);
-		Transform r = uiRoot.transform;
+		Transform r = Root("UI Root");
 		Camera cam = Attach<Camera>(r, "Camera");
-		cam.tag = "MainCamera";
 
 		Attach<UIManager>(r, "UI");
 		Attach<Gameover>(r, "UI/Gameover");
@@ -66,7 +63,7 @@ public static class Scenes
 		foreach (System.Reflection.FieldInfo f in typeof(GameProcessor).GetFields())
 			if (f.FieldType == typeof(AudioClip)) f.SetValue(game, Resources.Load(f.Name, typeof(AudioClip)));
 
-		uiRoot.SetActive(true);
+		r.gameObject.SetActive(true);
 	}
 
 	/// <summary>The palette's buttons: one a map object's prefab (Prefab/MapEditor/NAME), as the map files name them.</summary>
@@ -78,11 +75,8 @@ public static class Scenes
 	/// runs down the left edge (buttons tagged "Object", 50 apart from y 600); the window shows one block
 	/// (1136 x 640 at 0.75) centred at (690, 320), the next blocks to its right.</summary>
 	public static void BuildMapEditor() {
-		GameObject editorRoot = new GameObject("UI Root (2D)_MapEditor");
-		editorRoot.SetActive(false);
-		Transform r = editorRoot.transform;
+		Transform r = Root("UI Root (2D)_MapEditor");
 		Camera cam = Attach<Camera>(r, "Camera");
-		cam.tag = "MainCamera";
 		Attach<MapEditorScale>(r, "Palette");
 		r.Find("Palette/Container - Left").localPosition = new Vector3(40f, 0f, 0f);
 		for (int i = 0; i < paletteNames.Length; i++)
@@ -102,7 +96,7 @@ public static class Scenes
 		grid.backgroundPrefab = block;
 		grid.GetComponent<UIGrid>().cellWidth = Screen.width;
 		Attach<MouseManager>(r, "Window Panel").cam = cam;
-		editorRoot.SetActive(true);
+		r.gameObject.SetActive(true);
 	}
 
 	/// <summary>An object of the scene with the tag and a collider of that size, which the editor's raycasts hit.</summary>
@@ -111,6 +105,13 @@ public static class Scenes
 		t.tag = tag;
 		t.GetComponent<BoxCollider>().size = new Vector3(width, height, 0f);
 		return t;
+	}
+
+	/// <summary>A scene's root, inactive while it is built, so that its scripts wake together when it is activated.</summary>
+	static Transform Root(string name) {
+		GameObject root = new GameObject(name);
+		root.SetActive(false);
+		return root.transform;
 	}
 
 	/// <summary>A prefab of the scene's wiring: the blank placeholder of missing art.</summary>

@@ -11,12 +11,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 
-		public static Camera main {
-			get {
-				GameObject g = GameObject.FindGameObjectWithTag("MainCamera");
-				return g != null ? g.GetComponent<Camera>() : (Camera)Object.FindObjectOfType(typeof(Camera));
-			}
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -10f), Vector3.forward); }
 	}

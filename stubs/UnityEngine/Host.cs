@@ -33,7 +33,6 @@ namespace UnityEngine
 			pendingLevel = null; quitRequested = false; inFrame = false;
 			Time.Reset();
 			Input.Clear();
-			Application.loadedLevelName = "";
 			PlayerPrefs.Reload();
 		}
 
@@ -43,7 +42,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) {
 			if (inFrame) { pendingLevel = name; return; }
 			foreach (GameObject g in roots.ToArray()) if (!g.keep) DestroyNow(g);
-			Application.loadedLevelName = name;
 			Action build;
 			if (scenes.TryGetValue(name, out build)) build();
 			else Debug.LogError("Scene '" + name + "' is not registered");

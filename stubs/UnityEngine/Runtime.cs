@@ -29,9 +29,7 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public enum KeyCode { None, Escape }
@@ -55,9 +53,8 @@ namespace UnityEngine
 		/// <summary>Host: a touch and the matching mouse button 0 event for the next frame.</summary>
 		public static void Feed(TouchPhase phase, float x, float y, int fingerId = 0) {
 			Vector2 pos = new Vector2(x, y);
-			Touch previous = touchList.FirstOrDefault(t => t.fingerId == fingerId);
 			touchList.RemoveAll(t => t.fingerId == fingerId);
-			touchList.Add(new Touch { fingerId = fingerId, position = pos, phase = phase, tapCount = 1, deltaPosition = phase == TouchPhase.Began ? Vector2.zero : pos - previous.position });
+			touchList.Add(new Touch { fingerId = fingerId, position = pos, phase = phase });
 			mousePosition = new Vector3(x, y, 0);
 			if (phase == TouchPhase.Began) { down[0] = true; held[0] = true; }
 			if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled) { up[0] = true; held[0] = false; }
@@ -68,7 +65,7 @@ namespace UnityEngine
 		internal static void Clear() { touchList.Clear(); keysDown.Clear(); held = new bool[3]; down = new bool[3]; up = new bool[3]; }
 		internal static void EndFrame() {
 			touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-				.Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToList();
+				.Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToList();
 			keysDown.Clear();
 			down = new bool[3];
 			up = new bool[3];
@@ -89,7 +86,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability = Environment.GetEnvironmentVariable("GAME_OFFLINE") == "1"
 			? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate;
-		public static string loadedLevelName = "";
 
 		/// <summary>The folder of saved data: the setting GAME_DATA_DIR, else save/ in the working folder.</summary>
 		public static string persistentDataPath {
@@ -155,7 +151,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public class Texture : Object
@@ -202,7 +197,7 @@ namespace UnityEngine
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 			if (file != null && (type == null || type == typeof(TextAsset) || type == typeof(Object)))
-				return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+				return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 			string key = path + "|" + type;
 			Object o;
 			if (loaded.TryGetValue(key, out o) && o) return o;
