@@ -305,8 +305,8 @@ public class GameProcessor : MonoBehaviour {
 		GameData.Instance.save.LoadQuest ();
 		GameData.Instance.save.LoadNickname ();
 		
-		SetSelectBirdGroup (GameData.Instance.save.birdGroup);
 		SetLanguage ();
+		SetSelectBirdGroup (GameData.Instance.save.birdGroup);
 
 		GameManager.setBirdInfo = new SetBirdInfo();
 		GameManager.setQuestInfo = new SetQuestInfo();
@@ -1077,12 +1077,16 @@ public class GameProcessor : MonoBehaviour {
 	}
 
 	public void GoTitleFromResult () {
+		if (GameManager.isMultiPlay) {
+			GameData.Instance.save.birdGroup = GameData.Instance.save.beforeBirdGroup;
+		}
 		GameManager.isMultiPlay = false;
 		ResetMultiplay(false);
 		GoTitle ();
 	}
 	
 	void ReMultiPlay () {
+		GameData.Instance.save.birdGroup = GameData.Instance.save.beforeBirdGroup;
 		ResetMultiplay (true);
 		
 		GameManager.isReMultiPlay = true;

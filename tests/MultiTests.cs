@@ -1,5 +1,4 @@
 using System.IO;
-using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +47,11 @@ public class MultiTests
 		// both reached the same: a full tie goes to this player, and only to this player
 		Assert.Equal(new[] { "0/win_font_001", "0/" + meters, "1/lose_font_001", "1/" + meters },
 			new[] { Side(0, "result"), Side(0, "Distance"), Side(1, "result"), Side(1, "Distance") });
+
+		// back to the lobby for another match: the player's own group, not the match's Cure, is the one kept
+		Play.Run("click \"UI Root/Root\" ReMultiPlay\nwait 1");
+		Assert.True(Play.Active(Lobby));
+		Assert.Equal(BirdGroup.Infect, GameData.Instance.save.birdGroup);
 		Assert.Empty(Host.errors);
 	}
 
@@ -67,13 +71,16 @@ public class MultiTests
 		Assert.True(Play.Active("UI Root/UI/Result_Multi"));
 		Assert.Equal(new[] { "0/lose_font_001", "1/win_font_001", "1/500", "1/3", "1/7" },
 			new[] { Side(0, "result"), Side(1, "result"), Side(1, "Distance"), Side(1, "Infect"), Side(1, "Coin") });
+
+		// home: the title shows the player's own group again
+		Play.Run("click \"UI Root/Root\" GoHomeByMenu2\nwait 1");
+		Assert.Equal("infect_btn_001", Play.SpriteName("UI Root/UI/Title/Other/Sprite (bird_group)/Sprite"));
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void AnInvitationWaitsAsTheAlertAndIsAcceptedFromTheLobby() {
-		Play.ToTitle();
-		GameCenterSingleton.Instance.OnInvitationReceived(new Invitation("invitation-1", new Participant("opponent", "Opponent")), false);
+		Play.ToTitle();		// the stand-in's opponent invites the player once signed in
 		Play.Run("click \"UI Root/Root\" GoMultiplay");
 		Assert.True(Sprite(Lobby + "/Other/Button (menu)/Sprite (invitation)/Sprite (alert)").enabled);
 

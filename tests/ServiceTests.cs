@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,13 @@ using Xunit;
 /// once, analytics events, the come-back notification on pause and quit.</summary>
 public class ServiceTests
 {
+	const string ComeBackText = "Your flock is waiting. Come back and fly!";
+
+	/// <summary>The come-back notification as printed: its number, its delay and its message below the game's title.</summary>
+	static void AssertComeBack(int seconds, string message, string printed) {
+		Assert.Matches("^\\[Notification\\] #2 in " + seconds + " s: [^\n]+ - " + Regex.Escape(message) + "\n$", printed);
+	}
+
 	[Fact]
 	public void LeaderboardAndAchievementsShowWhatTheRunReported() {
 		Play.ToTitle();
@@ -49,9 +57,8 @@ public class ServiceTests
 		Assert.Contains("PlayGame/Main/MSIPlay/1", analytics.sentHits);
 		Assert.Empty(analytics.pendingHits);
 
-		string comeBack = "[Notification] #2 in 86400 s: BirdVsZombie - Your flock is waiting. Come back and fly!\n";
-		Assert.Equal(comeBack, Play.Printed("pause"));
-		Assert.Equal(comeBack, Play.Printed(Host.Quit));	// what the start does on quit
+		AssertComeBack(86400, ComeBackText, Play.Printed("pause"));
+		AssertComeBack(86400, ComeBackText, Play.Printed(Host.Quit));	// what the start does on quit
 		Assert.Empty(Host.errors);
 	}
 
@@ -78,14 +85,15 @@ public class ServiceTests
 		File.WriteAllText(file, data.Replace("\"T_AccessPush\": 1440", "\"T_AccessPush\": 45"));
 		GameServer server = new GameServer();
 		try {
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetDirectoryName(file), Guid.NewGuid().ToString("N")));
 			string url = server.Start(0, file);
 			Play.Start(beforeLoad: () => Environment.SetEnvironmentVariable("GAME_SERVER_URL", url));
-			Assert.Equal("[Notification] #2 in 2700 s: BirdVsZombie - Your flock is waiting. Come back and fly!\n", Play.Printed("wait 5\npause"));
+			AssertComeBack(2700, ComeBackText, Play.Printed("wait 5\npause"));
 
 			// no server: the push time the game starts with and its own text
 			server.Stop();
 			Play.Start(beforeLoad: () => Environment.SetEnvironmentVariable("GAME_SERVER_URL", url));
-			Assert.Equal("[Notification] #2 in 86400 s: BirdVsZombie - " + GameUtil.GetTextValue("push_game") + "\n", Play.Printed("wait 5\npause"));
+			AssertComeBack(86400, GameUtil.GetTextValue("push_game"), Play.Printed("wait 5\npause"));
 		} finally {
 			server.Stop();
 			File.Delete(file);

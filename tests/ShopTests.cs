@@ -52,6 +52,7 @@ public class ShopTests
 		Play.Start(keepSave: true);
 		Play.Run("wait 5");
 		Assert.Equal("0", Play.Label("UI Root/UI/Title/Other/Sprite (coin_box)/Label (coin)"));
+		Assert.Equal(BirdGroup.Infect, GameData.Instance.save.birdGroup);	// the server gives the group back at login
 		Assert.Empty(Host.errors);
 	}
 

@@ -71,6 +71,9 @@ public class TitleTests
 		Assert.False(Play.Active(Group));
 		Assert.Equal(BirdGroup.Cure, GameData.Instance.save.birdGroup);
 		Assert.Equal("cure_btn_001", Play.SpriteName(Title + "/Other/Sprite (bird_group)/Sprite"));
+		// the group's name in the saved language, and the server's reset time kept across launches
+		Play.Run(GroupButton);
+		Assert.StartsWith("You are on the [FFFF00]Cure[-] side. You can change it in 23:59:", Play.Label(Confirm + "/Sprite (box)/Sprite (text)/Label (text)"));
 		Assert.Empty(Host.errors);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's own server (what BGProtocol talks to): a small HTTP server on 127.0.0.1 keeping its data in memory, seeded from GameServerData.json.
+// Stand-in for the game's own server (what BGProtocol talks to): a small HTTP server on 127.0.0.1 keeping its data in a file of the GAME_DATA_DIR folder, seeded from GameServerData.json.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -15,25 +15,29 @@ using System.Threading;
 /// <summary>
 /// The start and the tests launch it: <c>string url = server.Start(port)</c> on a <c>new GameServer()</c>
 /// (port 0 takes a free one), point GAME_SERVER_URL at the url, and <c>server.Stop()</c> at the end.
-/// Each Start begins again from the data file. Requests are form posts to base url + path (see
+/// Each Start goes on from the data it keeps in the GAME_DATA_DIR folder (GameServer.json, written after
+/// each request), else begins from the data file. Requests are form posts to base url + path (see
 /// BGProtocol); replies are JSON objects with the fields the game reads, errors an HTTP error status
 /// with {"error": text}.
 /// </summary>
 public class GameServer
 {
 	public const string DataFileName = "GameServerData.json";
+	const string KeptFileName = "GameServer.json";
 	const string TimeFormat = "yyyy-MM-dd HH:mm:ss";	// the game's clock, as GameData reads server times
 
 	HttpListener listener;
 	Thread thread;
 	ServerData data;
+	string keptFile;
 
 	/// <summary>The base address while running ("http://127.0.0.1:port/"), else null.</summary>
 	public string BaseUrl { get; private set; }
 
 	public string Start(int port = 0, string dataFile = null) {
 		Stop();
-		data = ServerData.Load(dataFile ?? FindDataFile(), DateTime.Now);
+		keptFile = Path.Combine(UnityEngine.Application.persistentDataPath, KeptFileName);
+		data = File.Exists(keptFile) ? ServerData.Read(keptFile) : ServerData.Load(dataFile ?? FindDataFile(), DateTime.Now);
 		if (port == 0) port = FreePort();
 		BaseUrl = "http://127.0.0.1:" + port + "/";
 		listener = new HttpListener();
@@ -99,7 +103,11 @@ public class GameServer
 			NameValueCollection form = ReadForm(context.Request);
 			string path = context.Request.Url.AbsolutePath.Trim('/');
 			lock (data) {
-				reply = data.Handle(path, form, DateTime.Now);
+				try {
+					reply = data.Handle(path, form, DateTime.Now);
+				} finally {
+					data.Write(keptFile);
+				}
 			}
 		} catch (RequestError e) {
 			status = e.status;
@@ -147,12 +155,13 @@ public class GameServer
 		public DateTime rdate, edate;
 		public Dictionary<int, List<Entry>> rounds = new Dictionary<int, List<Entry>>();
 
+		[System.Text.Json.Serialization.JsonIgnore]
 		public List<Entry> Current { get { return rounds[round]; } }
 	}
 
 	class Player
 	{
-		public string uNo, uuid, nickname = "", group = "";
+		public string uNo, uuid, nickname = "", group = "";	// group: "1" infect, "0" cure (as BGProtocol sends it), "" none
 		public int bird;
 		public HashSet<int> cureBirds = new HashSet<int>(), infectBirds = new HashSet<int>();
 		public DateTime groupLimit = DateTime.MinValue;	// until then the bird group stays
@@ -171,12 +180,18 @@ public class GameServer
 
 	class ServerData
 	{
-		JsonObject protocol, pushMessage;
-		string moreGameUrl, reviewUrl;
-		int gameCounter, userCounter, roundDays, freePlayMinutes, birdGroupResetHours, firstCity;
-		Dictionary<int, City> cities = new Dictionary<int, City>();
-		List<Player> players = new List<Player>();
-		Dictionary<int, Game> games = new Dictionary<int, Game>();
+		public JsonObject protocol, pushMessage;
+		public string moreGameUrl, reviewUrl;
+		public int gameCounter, userCounter, roundDays, freePlayMinutes, birdGroupResetHours, firstCity;
+		public Dictionary<int, City> cities = new Dictionary<int, City>();
+		public List<Player> players = new List<Player>();
+		public Dictionary<int, Game> games = new Dictionary<int, Game>();
+
+		static readonly JsonSerializerOptions kept = new JsonSerializerOptions { IncludeFields = true };
+
+		public static ServerData Read(string file) { return JsonSerializer.Deserialize<ServerData>(File.ReadAllText(file), kept); }
+
+		public void Write(string file) { File.WriteAllText(file, JsonSerializer.Serialize(this, kept)); }
 
 		public static ServerData Load(string file, DateTime now) {
 			JsonNode root = JsonNode.Parse(File.ReadAllText(file));
@@ -221,7 +236,7 @@ public class GameServer
 				return new JsonObject {
 					["u_no"] = player.uNo, ["u_rndkey"] = Guid.NewGuid().ToString("N"), ["u_nickname"] = player.nickname,
 					["infection_hour"] = now < player.groupLimit ? player.groupLimit.ToString(TimeFormat, CultureInfo.InvariantCulture) : "0",
-					["ud_infection"] = player.group == "" ? null : player.group,
+					["ud_infection"] = player.group == "" ? null : player.group == "1" ? "0" : "1",	// as RespLoginSuccess reads it: "1" cure
 				};
 			case "city_info": return CityInfo(GetCity(form["gr_no"], player), now);
 			case "city_user_info": return Ranking(GetCity(form["gr_no"], player), form, 0);

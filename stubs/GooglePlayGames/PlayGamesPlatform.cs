@@ -34,6 +34,7 @@ namespace GooglePlayGames
 		PlayGamesPlatform(PlayGamesClientConfiguration configuration) {
 			this.configuration = configuration;
 			realTime = new RealTimeMultiplayerClient(localUser);
+			((LocalUser)localUser).signedIn = () => realTime.Invite(configuration.InvitationDelegate);
 		}
 
 		public RealTimeMultiplayerClient RealTime { get { return realTime; } }

@@ -1,5 +1,6 @@
-// Stand-in for the Play Games real-time client: each room holds the local player and one stand-in opponent that sends back, under its own id, each message it receives.
+// Stand-in for the Play Games real-time client: each room holds the local player and one stand-in opponent that sends back, under its own id, each message it receives. The opponent also invites the player once, when the player has signed in.
 using System.Collections.Generic;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -13,7 +14,8 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
 		RealTimeMultiplayerListener listener;
 		RealTimeRoom room;
-		bool connected;
+		bool connected, invited;
+		Invitation invitation;		// the opponent's, while it waits in the inbox
 
 		public RealTimeMultiplayerClient(ILocalUser user) { this.user = user; }
 
@@ -27,9 +29,11 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			Open(listener);
 		}
 
+		/// <summary>Connects while the opponent's invitation waits, and takes it; else the room fails to connect.</summary>
 		public void AcceptFromInbox(RealTimeMultiplayerListener listener) {
-			Debug.Log("[RealTime] accept the invitation of " + opponent.DisplayName);
-			Open(listener);
+			Debug.Log(invitation != null ? "[RealTime] accept the invitation of " + opponent.DisplayName : "[RealTime] no invitation waits");
+			Open(listener, invitation != null);
+			invitation = null;
 		}
 
 		public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener listener) {
@@ -71,8 +75,19 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			left.OnLeftRoom();
 		}
 
-		// Setup progress on the next frame, then connected with the opponent as peer on the one after.
-		void Open(RealTimeMultiplayerListener newListener) {
+		/// <summary>The opponent's one invitation, not auto-accepted, handed to the game's delegate on the next frame.</summary>
+		internal void Invite(InvitationReceivedDelegate deliver) {
+			if (invited || deliver == null) return;
+			invited = true;
+			Invitation sent = invitation = new Invitation("invitation-1", opponent);
+			GameObject go = new GameObject("Invitation");
+			Object.DontDestroyOnLoad(go);
+			go.AddComponent<RealTimeRoom>().Post(() => { Object.Destroy(go); deliver(sent, false); });
+		}
+
+		// Setup progress on the next frame, then connected with the opponent as peer on the one after; a room
+		// that cannot connect says so on the next frame.
+		void Open(RealTimeMultiplayerListener newListener, bool connects = true) {
 			Close();
 			listener = newListener;
 			GameObject go = new GameObject("RealTimeRoom");
@@ -81,6 +96,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			room = r;
 			r.Post(() => {
 				if (!ReferenceEquals(room, r)) return;
+				if (!connects) { listener.OnRoomConnected(false); return; }
 				listener.OnRoomSetupProgress(50.0f);
 				r.Post(() => {
 					if (!ReferenceEquals(room, r)) return;

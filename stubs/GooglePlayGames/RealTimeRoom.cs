@@ -1,4 +1,4 @@
-// Stand-in for the Play Games plugin's helper object: runs the room's queued events on the engine's frames.
+// Stand-in for the Play Games plugin's helper object: runs the room's (or the invitation's) queued events on the engine's frames.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

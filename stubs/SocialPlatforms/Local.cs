@@ -63,9 +63,13 @@ namespace UnityEngine.SocialPlatforms.Impl
 		public string id { get { return "local_player"; } }
 		public string userName { get { return "Player"; } }
 
+		/// <summary>What the platform does once the player has signed in.</summary>
+		internal Action signedIn;
+
 		public void Authenticate(Action<bool> callback) {
 			authenticated = true;
 			if (callback != null) callback(true);
+			if (signedIn != null) signedIn();
 		}
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in for the game engine (UnityEngine): WWW and WWWForm doing real HTTP. A request is made at once and
-// waited for, so the reply is there when the WWW is first read or yielded.
+// waited for, so the reply is there when the WWW is first read or yielded; while the network is unreachable
+// (Application.internetReachability) it ends at once with an error and no text.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -28,6 +29,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form) {
 			this.url = url;
 			try {
+				if (Application.internetReachability == NetworkReachability.NotReachable) throw new HttpRequestException("the network is unreachable");
 				HttpResponseMessage reply = form == null ? client.GetAsync(url).Result
 					: client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
 				text = reply.Content.ReadAsStringAsync().Result;
