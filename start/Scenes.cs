@@ -2,6 +2,7 @@
 // lookups and GetComponent make the rest; only the scripts that sit in a scene where no lookup reaches are
 // attached here, and the fields the scene wires.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -50,6 +51,9 @@ public static class Scenes
 		birdManager.warningPrefabObj = Pool(r, "Root/Warning", "Warning", 3);
 		Attach<BirdSmog>(r, "Root/BirdSmoke").prefabObj = Pool(r, "Root/BirdSmoke", "BirdSmog", 10);
 		Attach<Magnetic>(r, "Root/Bird/Magnetic");
+		// The smog's and the magnet's trigger areas around the bird (BirdManager scales the smog).
+		Area(r, "Root/Bird/Smog", 60f);
+		Area(r, "Root/Bird/Magnetic", 150f);
 		// The opponent's bird prefab (Lobby.CreateUserBird): its sprite as drawn and the animation's frame suffix.
 		Transform multiBird = Prefab("Prefab/MultiBird").transform;
 		Attach<UISprite>(multiBird, "Bird/Sprite (bird)").spriteName = SetBirdInfo.cureSpriteName[0];
@@ -70,6 +74,9 @@ public static class Scenes
 	public static readonly string[] paletteNames = {
 		"Obstacle", "Coin", "Coin50", "Coin100", "Jewel", "Human", "Hunter", "Warning", "Shield", "Booster", "BonusStage"
 	};
+
+	/// <summary>The editor's own prefabs of three of them, which a loaded map places (MapEditorGrid.SpawnObject).</summary>
+	static readonly string[] editorPrefabNames = { "Shield_mapeditor", "Booster_mapeditor", "BonusStage_mapeditor" };
 
 	/// <summary>"MapEditor": the editor's root with the window panel, its block grid and the palette. The palette
 	/// runs down the left edge (buttons tagged "Object", 50 apart from y 600); the window shows one block
@@ -92,9 +99,14 @@ public static class Scenes
 		block.tag = "Background";
 		block.GetComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 0f);
 		block.transform.Find("Object");
+		// The map objects' prefabs: a collider the size of a map object, which picks a placed object up again.
+		foreach (string name in paletteNames.Concat(editorPrefabNames))
+			Prefab("Prefab/MapEditor/" + name).GetComponent<BoxCollider>().size = new Vector3(40f, 40f, 0f);
 		MapEditorGrid grid = Attach<MapEditorGrid>(r, "Window Panel/Scroll View/UIGrid");
 		grid.backgroundPrefab = block;
 		grid.GetComponent<UIGrid>().cellWidth = Screen.width;
+		// The checkbox that holds the block panel still while objects are created or moved.
+		Attach<UIScrollView>(r, "Window Panel/Scroll View").dragLock = Attach<UIToggle>(r, "Window Panel/Other/Control - Colored Checkbox");
 		Attach<MouseManager>(r, "Window Panel").cam = cam;
 		r.gameObject.SetActive(true);
 	}
@@ -105,6 +117,13 @@ public static class Scenes
 		t.tag = tag;
 		t.GetComponent<BoxCollider>().size = new Vector3(width, height, 0f);
 		return t;
+	}
+
+	/// <summary>A trigger circle of the radius on the object at the path.</summary>
+	static void Area(Transform root, string path, float radius) {
+		CircleCollider2D area = Attach<CircleCollider2D>(root, path);
+		area.isTrigger = true;
+		area.radius = radius;
 	}
 
 	/// <summary>A scene's root, inactive while it is built, so that its scripts wake together when it is activated.</summary>

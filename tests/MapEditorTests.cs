@@ -47,9 +47,28 @@ public class MapEditorTests
 	public void PlacedObjectsMoveAndAreDeletedWhenDroppedOffTheBlocks() {
 		ToEditor();
 		Play.Run(Drag(40, 550, 840, 410) + Drag(40, 600, 600, 305));	// Coin at (200, 120), Obstacle at (-120, -20)
-		Play.Run(Drag(840, 410, 690, 320) + Drag(600, 305, 150, 20) + "click " + Grid + " SaveJson");
+		// the coin is picked up off its centre, where it is held while it moves
+		Play.Run(Drag(846, 416, 696, 326) + Drag(600, 305, 150, 20) + "click " + Grid + " SaveJson");
 		Assert.Equal("[[{\"name\":\"Coin\",\"x\":0,\"y\":0}]]", File.ReadAllText(MapFile));
 		Assert.Equal(new[] { "Coin" }, Children(Blocks + "/Item 0/Object"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ADragOnTheBlocksTurnsThePageWhileTheCheckboxIsOff() {
+		ToEditor();
+		Directory.CreateDirectory(Path.GetDirectoryName(MapFile));
+		File.WriteAllText(MapFile, "[[{\"name\":\"Coin\",\"x\":100,\"y\":50}],[{\"name\":\"Shield\",\"x\":300,\"y\":-20}]]");
+		Play.Run("click " + Grid + " LoadJson\nwait 1.1");
+
+		// Loading checks the box, which holds the blocks: pulling in the next block's edge (right of the window) does nothing.
+		Play.Run(Drag(1126, 320, 500, 320) + "wait 1");
+		Assert.Equal("2 / 2", Play.Label("UI Root (2D)_MapEditor/Window Panel/Other/Page/UILabel"));
+		Play.Run("click \"UI Root (2D)_MapEditor/Window Panel/Other/Control - Colored Checkbox\" OnClick\n" + Drag(1126, 320, 500, 320) + "wait 1");
+		Assert.Equal("1 / 2", Play.Label("UI Root (2D)_MapEditor/Window Panel/Other/Page/UILabel"));
+		// the block now centred takes a new object from the palette
+		Play.Run(Drag(40, 550, 690, 320));
+		Assert.Equal(new[] { "Coin", "Coin" }, Children(Blocks + "/Item 0/Object"));
 		Assert.Empty(Host.errors);
 	}
 

@@ -55,6 +55,18 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TheSmogBirdInfectsThroughItsSmog() {
+		Play.ToTitle();
+		GameData.Instance.save.haveInfectBird[4] = true;
+		GameData.Instance.save.selectInfectBird = 4;
+		Play.ToRun();
+		Assert.True(Play.Active("UI Root/Root/Bird/Smog"));
+		Play.Run("hit Human");
+		Assert.Equal("1", Play.Label(Hud + "Infected/Label (infected)"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void AHitTakesTheShieldThenALifeThenTheBird() {
 		Play.ToTitle();
 		Play.ToRun();

@@ -1,4 +1,5 @@
-// Stand-in for the UI toolkit's UICenterOnChild: centeredObject is the active child nearest the panel's centre.
+// Stand-in for the UI toolkit's UICenterOnChild: centeredObject is the active child nearest the panel's centre, and
+// Recenter moves the scroll view along x so that this child stands at the centre.
 using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour {
@@ -20,6 +21,16 @@ public class UICenterOnChild : MonoBehaviour {
 			}
 			return best;
 		}
+	}
+
+	// Moves the scroll view above along x, so that the centred child stands at the panel's centre.
+	public void Recenter() {
+		UIPanel panel = FindPanel();
+		GameObject target = centeredObject;
+		if (panel == null || target == null) return;
+		Transform space = panel.transform.parent;
+		float d = space.InverseTransformPoint(panel.ClipCenter()).x - space.InverseTransformPoint(target.transform.position).x;
+		panel.GetComponent<UIScrollView>().MoveRelative(new Vector3(d, 0f, 0f));
 	}
 
 	// The nearest panel above this object (looked up without making one).
