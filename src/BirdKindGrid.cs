@@ -820,6 +820,7 @@ public class BirdKindGrid : MonoBehaviour
             birdInfo      = GameManager.setBirdInfo.cureBirdInfo[index];
             birdKind      = SetBirdInfo.cureBirdKind[index];
             birdKindValue = SetBirdInfo.cureBirdKindValue[index];
+            birdTakeValue = SetBirdInfo.cureBirdTakeValue[index];
             birdSprite.flip = UIBasicSprite.Flip.Horizontally;
 			noticeSprite.enabled = GameData.Instance.save.noticeGetCureBird[index];
 

@@ -402,8 +402,6 @@ public class BirdKindGrid_Old : MonoBehaviour
 		// arrays, so both must have at least 27 entries per group.
 		BirdKind birdKind = SetBirdInfo.infectBirdKind[index];
 		float birdKindValue = SetBirdInfo.infectBirdKindValue[index];
-		// This stays on the infect table even in the cure case, because the cure branch below does
-		// not reassign it.
 		float birdTakeValue = SetBirdInfo.infectBirdTakeValue[index];
 		detailBirdSprite.flip = UIBasicSprite.Flip.Nothing;
 
@@ -414,6 +412,7 @@ public class BirdKindGrid_Old : MonoBehaviour
 			birdInfo = GameManager.setBirdInfo.cureBirdInfo[index];
 			birdKind = SetBirdInfo.cureBirdKind[index];
 			birdKindValue = SetBirdInfo.cureBirdKindValue[index];
+			birdTakeValue = SetBirdInfo.cureBirdTakeValue[index];
 			detailBirdSprite.flip = UIBasicSprite.Flip.Horizontally;
 		}
 

@@ -94,9 +94,9 @@ public class BirdMultiPlayer : SpriteAnimation
 
     if (noticeSprite.enabled)
     {
-      // The marker sits 76 scaled units inside whichever screen edge the bird is beyond, keeping
-      // the bird's current height.
-      if (birdObj.transform.localPosition.x > checkScreenWidth)
+      // The marker sits 76 scaled units inside whichever screen edge the received position is
+      // beyond, keeping the bird's current height.
+      if (correctPlayerPos.x >= checkScreenWidth)
       {
         noticeObj.transform.localPosition = GetTempVector3(checkScreenWidth - 76 * GameManager.gameDyScale, birdObj.transform.localPosition.y, 0);
       }

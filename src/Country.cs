@@ -10,7 +10,7 @@ public class Country : MonoBehaviour
 	/// One player row as read from the server. bird is already zero-based and indexes the sprite
 	/// name tables. reward is never filled from JSON here, so it shows 0.
 	/// </summary>
-	public class UserInfo
+	public struct UserInfo
 	{
 		public string		u_no;
 		public string		nickname;
@@ -195,8 +195,7 @@ public class Country : MonoBehaviour
 	/// </summary>
 	public void ReadUserInfo(string json)
 	{
-		// Ranking rows are new objects, but each one filled below is the same object as the
-		// matching cityInfo row.
+		// Ranking rows are new, and each one filled below is a copy of the matching cityInfo row.
 		rankingUserInfo										= new UserInfo[2, 5];
 
 		for(int i = 0 ; i < 2 ; i++)
@@ -572,8 +571,7 @@ public class Country : MonoBehaviour
 
 	/// <summary>
 	/// Only the local player's group is cleared before filling, so the other group keeps its rows
-	/// from earlier. Rows overwritten here are shared with cityInfo, so the bubbles see the same
-	/// data.
+	/// from earlier. The rows are copies, so the bubbles keep the city's own data.
 	/// </summary>
 	private void RespUserRankingSuccess(string json)
 	{

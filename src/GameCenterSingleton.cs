@@ -756,7 +756,7 @@ public class GameCenterSingleton : MonoBehaviour, RealTimeMultiplayerListener
                 // Replies with this player's own result only while the lobby has none for the
                 // local user. Sending it also records it, so the reply goes out at most once per
                 // result exchange, and both sides end up holding each other's results.
-                if (!GameManager.gameProcessor.lobby.IsResult(Social.localUser.id))
+                if (!GameManager.gameProcessor.lobby.IsResult(myParticipant.ParticipantId))
                 {
                     SendMessage(NetworkProtocol.GameResult);
                 }
@@ -787,10 +787,11 @@ public class GameCenterSingleton : MonoBehaviour, RealTimeMultiplayerListener
 
     public void OnInvitationReceived(Invitation invitation, bool shouldAutoAccept)
     {
-        // An auto-accepted invitation marks the room as joined and reads this player's
+        // An auto-accepted invitation is taken, marks the room as joined and reads this player's
         // participant. Otherwise the lobby shows the invitation to the player.
         if (shouldAutoAccept)
         {
+            AcceptInvitation(invitation.InvitationId);
             GameManager.isJoinRoom = true;
             GetMyParticipantID();
         }

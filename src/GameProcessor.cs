@@ -2324,15 +2324,18 @@ public class GameProcessor : MonoBehaviour {
 	
 	void OnApplicationPause (bool flag) {
 		if (flag) {
-			
+			if (!GameManager.isShowAd) {
+				PauseGame ();
+			}
+			LocalNotificationManager.SendNotification (2, GameData.Basic.GAMEOVER_PUSH_TIME_MIN * 60, "BirdVsZombie", GameData.Instance.basic.gamePushStr, new Color32(0xff, 0x44, 0x44, 255), true, true, true, "app_icon");
 		} else {
 			Immortal<NetworkUtil>.instance.Init ();
+			// The music paused above plays on, unless an ad had the focus or a run waits in its
+			// pause menu.
+			if (!GameManager.isShowAd && GameManager.gamePlayState != GamePlayState.Pause) {
+				ResumeBgm ();
+			}
 		}
-
-		if (!GameManager.isShowAd) {
-			PauseGame ();
-		}
-		LocalNotificationManager.SendNotification (2, GameData.Basic.GAMEOVER_PUSH_TIME_MIN * 60, "BirdVsZombie", GameData.Instance.basic.gamePushStr, new Color32(0xff, 0x44, 0x44, 255), true, true, true, "app_icon");
 		
 		if (GameManager.gameState == GameState.Title) {
 			CheckFreeCoin ();

@@ -31,8 +31,7 @@ public class Hunter : SpriteAnimation
         // for mirroring.
         this.gunPos = new Vector3(this.gunPosObj.transform.localPosition.x - 14f, this.gunPosObj.transform.localPosition.y, this.gunPosObj.transform.localPosition.z);
         
-        // In the map editor particle stays null, so the color set in OnEnable and Infected would
-        // then throw.
+        // In the map editor particle stays null, and OnEnable and Infected leave it alone.
         if (!GameManager.isMapEditor) 
         {
             this.particle = transform.FindChild("HumanSmog").GetComponent<ParticleSystem>();
@@ -72,14 +71,14 @@ public class Hunter : SpriteAnimation
             this.ChangeSprite("hunter_0", "hunter_infected_0");
             this.ChangeSprite("hunter_infected_cure_effect_0", "hunter_infected_0");
             this.ChangeSprite("hunter_infect_effect_0", "hunter_infected_0");
-            this.particle.startColor = new Color(1f, 1f, 1f, 0.5f);
+            if (this.particle != null) this.particle.startColor = new Color(1f, 1f, 1f, 0.5f);
         }
         else
         {
             this.ChangeSprite("hunter_infected_0", "hunter_0");
             this.ChangeSprite("hunter_infect_effect_0", "hunter_0");
             this.ChangeSprite("hunter_infected_cure_effect_0", "hunter_0");
-            this.particle.startColor = new Color(0.2588235f, 0.509803921f, 0.003921569f, 1f);
+            if (this.particle != null) this.particle.startColor = new Color(0.2588235f, 0.509803921f, 0.003921569f, 1f);
         }
 
         if (GameManager.birdDirection == BirdDirection.Left)
@@ -103,7 +102,7 @@ public class Hunter : SpriteAnimation
     public void Infected()
     {
         this.isInfected = true;
-        this.particle.Play();
+        if (this.particle != null) this.particle.Play();
 
         Invoke("ChangeInfectd", 0.1f);
     }

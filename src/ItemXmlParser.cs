@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
 public class ItemXmlParser : MonoBehaviour {
+	public List<WeaponAttribution> weaponAttList = new List<WeaponAttribution>();
+	public List<ArmorAttribution> armorAttList = new List<ArmorAttribution>();
 
 	/// <summary>
-	/// kind must be exactly "weapon" or "armor". Any other value parses nothing.
+	/// kind must be exactly "weapon" or "armor". Any other value parses nothing. Each entry parsed
+	/// is added to weaponAttList or armorAttList.
 	/// </summary>
 	public void XmlParsing_FileLoad(string filePath, string kind) {
 		TextAsset xmlData = ((TextAsset)Resources.Load(filePath));
@@ -87,6 +91,7 @@ public class ItemXmlParser : MonoBehaviour {
 					weaponAtt.descript = node.InnerText;
 				}
 			}
+			weaponAttList.Add(weaponAtt);
 		}
 	}
 	
@@ -141,6 +146,7 @@ public class ItemXmlParser : MonoBehaviour {
 					armorAtt.descript = node.InnerText;
 				}
 			}
+			armorAttList.Add(armorAtt);
 		}
 	}
 }

@@ -223,7 +223,7 @@ public class MapEditorGrid : MonoBehaviour {
 		//計算每一個block底下的物件，加入mapGson
 		for (int i = 0; i < listObj.Count; i++) {
 			GameObject objParent = listObj[i].transform.FindChild("Object").gameObject;
-			JSONObject objJson = new JSONObject();
+			JSONObject objJson = new JSONObject(JSONObject.Type.ARRAY);
 			
 			for (int j = 0; j < objParent.transform.childCount; j++) {					
 				GameObject obj = objParent.transform.GetChild(j).gameObject;
@@ -236,11 +236,8 @@ public class MapEditorGrid : MonoBehaviour {
 				objJson.Add(pos);		
 				Debug.LogWarning("name = " + name + ", pos = " + tmpPos);
 			}
-			// Empty blocks are not written, so on reload the saved block count can be smaller than
-			// the editor's block count.
-			if (objParent.transform.childCount > 0) {
-				mapJson.Add(objJson);
-			}
+			// Empty blocks are written too, so on reload every block keeps its place.
+			mapJson.Add(objJson);
 		}
 														
 		//存檔

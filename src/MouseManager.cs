@@ -202,20 +202,15 @@ public class MouseManager : MonoBehaviour {
 							objEnd = false;
 						}				
 					}
-								
-					//最後判斷零時物件的運作
-					if (i == raycastHits.Length - 1) {
-						// A dragged object dropped where no Background is hit is destroyed; this
-						// is how objects are deleted.
-						if (isTouchObject && isTouchBackground && objEnd) {
-							DestroyImmediate(touchObj);
-						}
-					}	
-					
-					// Sits inside the loop, so with no hits fingerID stays set and raycasts go on
-					// in later frames.
-					touchInfo[0].fingerID = -1;					
 				}
+								
+				//最後判斷零時物件的運作
+				// A dragged object dropped where no Background is hit is destroyed; this
+				// is how objects are deleted.
+				if (isTouchObject && isTouchBackground && objEnd) {
+					DestroyImmediate(touchObj);
+				}
+				touchInfo[0].fingerID = -1;					
 				break;
 			}
 		}

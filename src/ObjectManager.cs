@@ -671,14 +671,15 @@ public class ObjectManager : MonoBehaviour {
 								else
 								{
 									blockIndex = Random.Range(0, 10);
-									objectIndex = (blockIndex*4) + 30 + 25;
+									objectIndex = (blockIndex*5) + 30 + 25;
 									blockIndex += 15;
 								}
 							}
 
-							// Picks again until it differs from the last objectIndex, so the same
-							// group never comes twice in a row. The very first pick is exempt.
-							if (moveBlockGroupCnt == 0 || tempObjectIndex != objectIndex)
+							// Picks again until it differs from the last objectIndex, which was moved
+							// one on below, so the same group never comes twice in a row. The very
+							// first pick is exempt.
+							if (moveBlockGroupCnt == 0 || tempObjectIndex != objectIndex + 1)
 							{
 								break;
 							}

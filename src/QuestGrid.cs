@@ -165,6 +165,7 @@ public class QuestGrid : MonoBehaviour
 			// Redraws the row right away, but the row keeps its "item b" name until the list is
 			// rebuilt.
 			SetListInfo (buttonObj.transform.parent.gameObject, i);
+			noticeSprite.enabled = gameProcessor.IsNoticeQuest ();
 
 			GameData.Instance.save.SaveQuest(i);
 			GameData.Instance.save.SaveCoin ();

@@ -62,9 +62,9 @@ public class StringXmlParser {
 	public void ParingFildLoad_txtMatchXml(string xmlPath, string txtPath) 
 	{
 		TextAsset textData = ((TextAsset)Resources.Load(txtPath));
-		// The nth line of the text file pairs with the nth id, in document order. With CRLF files
-		// each line keeps its trailing '\r'.
-		string[] txtStrArr = textData.text.Split('\n');
+		// The nth line of the text file pairs with the nth id, in document order. CRLF files read
+		// the same.
+		string[] txtStrArr = textData.text.Replace("\r\n", "\n").Split('\n');
 		
 		int sevCount = 0;
 		

@@ -90,6 +90,9 @@ public class CountryTests
 
 		Assert.Equal("This Round", Play.Label(Rank + "Sprite (before_rank)/Label"));
 		Assert.Equal("Crow 1500;Rook 990;", Ranking());
+		// the city's own players stay in its bubbles
+		Play.Run(Play.Click(Country, "SelectUser", Country + "/Info/Infect/User/Sprite (box1)"));
+		Assert.Equal("Magpie: Infect 640", Play.Label(Country + "/Info/Infect/User/Sprite (box1)/Sprite (speech_bubble)/Label"));
 
 		Play.Run(Play.Click(Country, "ShowBeforeRankingButton"));
 		Assert.Equal("Last Round", Play.Label(Rank + "Sprite (before_rank)/Label"));

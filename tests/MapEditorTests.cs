@@ -40,6 +40,8 @@ public class MapEditorTests
 		Assert.Equal(GamePlayState.Play, GameManager.gamePlayState);
 		Transform coin = Play.Find("UI Root/Root/Obstacle/Group0").transform.Cast<Transform>().Single(t => t.name == "Coin");
 		Assert.Equal(new Vector3(200, 120, 0), coin.localPosition);
+		// a hunter comes out in a game played from the editor
+		Play.Run("hit Hunter");
 		Assert.Empty(Host.errors);
 	}
 
@@ -77,17 +79,19 @@ public class MapEditorTests
 		ToEditor();
 		Directory.CreateDirectory(Path.GetDirectoryName(MapFile));
 		File.WriteAllText(MapFile, "[[{\"name\":\"Coin\",\"x\":100,\"y\":50},{\"name\":\"Obstacle\",\"x\":-284,\"y\":-288},"
-			+ "{\"name\":\"Jewel\",\"x\":10,\"y\":0}],[{\"name\":\"Shield\",\"x\":300,\"y\":-20}]]");
+			+ "{\"name\":\"Jewel\",\"x\":10,\"y\":0}],[],[{\"name\":\"Shield\",\"x\":300,\"y\":-20}]]");
 
 		Play.Run("click " + Grid + " LoadJson\nwait 1.1");
 		Assert.Equal(new[] { "Coin", "Obstacle", "Jewel" }, Children(Blocks + "/Item 0/Object"));
-		Assert.Equal(new[] { "Shield" }, Children(Blocks + "/Item 1/Object"));
+		Assert.Empty(Children(Blocks + "/Item 1/Object"));
+		Assert.Equal(new[] { "Shield" }, Children(Blocks + "/Item 2/Object"));
 		// The grid sorts its blocks by name, last first, so the centred block is the last one.
-		Assert.Equal("2 / 2", Play.Label("UI Root (2D)_MapEditor/Window Panel/Other/Page/UILabel"));
+		Assert.Equal("3 / 3", Play.Label("UI Root (2D)_MapEditor/Window Panel/Other/Page/UILabel"));
 
+		// the empty block keeps its place
 		Play.Run("click " + Grid + " XCoordinateReverse\nclick " + Grid + " SaveJson\nwait 1.1");
 		Assert.Equal("[[{\"name\":\"Coin\",\"x\":-100,\"y\":50},{\"name\":\"Obstacle\",\"x\":284,\"y\":-288},"
-			+ "{\"name\":\"Jewel\",\"x\":-10,\"y\":0}],[{\"name\":\"Shield\",\"x\":-300,\"y\":-20}]]", File.ReadAllText(MapFile));
+			+ "{\"name\":\"Jewel\",\"x\":-10,\"y\":0}],[],[{\"name\":\"Shield\",\"x\":-300,\"y\":-20}]]", File.ReadAllText(MapFile));
 
 		Play.Run("click " + Grid + " NewBlock\nwait 1");
 		Assert.Equal(new[] { "Item 0" }, Children(Blocks));
@@ -108,9 +112,15 @@ public class MapEditorTests
 		ItemXmlParser parser = new GameObject("ItemXmlParser").AddComponent<ItemXmlParser>();
 
 		parser.XmlParsing_FileLoad("ItemTables/weapon", "weapon");
+		Assert.Equal(new[] { "w01 gun Pistol 12 5 9 300 A w01 w01p", "w02  Rifle 0 0 0 0   " }, parser.weaponAttList.Select(w => string.Join(" ",
+			w.id, w.type, w.name, w.magazineCapa, w.minDamage, w.maxDamage, w.day7, w.myClass, w.shopIcon, w.playIcon)));
+		Assert.Equal(2, parser.weaponAttList[1].zoom);
 		// The armor table reads speed as a number; the weapon table has no such field; another kind reads nothing.
 		Assert.Throws<FormatException>(() => parser.XmlParsing_FileLoad("ItemTables/armor", "armor"));
+		Assert.Empty(parser.armorAttList);
 		parser.XmlParsing_FileLoad("ItemTables/armor", "weapon");
 		parser.XmlParsing_FileLoad("ItemTables/armor", "Armor");
+		Assert.Equal(new[] { "a01 Vest" }, parser.weaponAttList.Skip(2).Select(w => w.id + " " + w.name));
+		Assert.Empty(parser.armorAttList);
 	}
 }

@@ -1,3 +1,5 @@
+using GooglePlayGames;
+using GooglePlayGames.BasicApi.Multiplayer;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,6 +18,16 @@ public class MultiTests
 	static void ToMatch() {
 		Play.ToTitle();
 		Play.Run("click \"UI Root/Root\" GoMultiplay\nclick \"" + Lobby + "\" GoQuickMatch\nwait 2\nwait 8\ntap 500 300\nhit Start_Line\nwait 2");
+	}
+
+	/// <summary>The opponent's device sends its bird's position, at the meters given.</summary>
+	static void OpponentAt(int moveMeter, int infectNum, int moveDistance, int coin) {
+		MemoryStream packet = new MemoryStream();
+		BinaryWriter w = new BinaryWriter(packet);
+		w.Write((ushort)NetworkProtocol.BirdPos);
+		w.Write(0f); w.Write(0f); w.Write(moveMeter);
+		w.Write(infectNum); w.Write(moveDistance); w.Write(coin);
+		GameCenterSingleton.Instance.OnRealTimeMessageReceived(false, "opponent", packet.ToArray());
 	}
 
 	static string Side(int user, string value) {
@@ -59,12 +71,7 @@ public class MultiTests
 	public void AnOpponentThatLeavesAheadStillWinsOnItsLastPosition() {
 		ToMatch();
 		// the opponent's device: one position 500 m on with 3 infected and 7 coins, then it drops out
-		MemoryStream packet = new MemoryStream();
-		BinaryWriter w = new BinaryWriter(packet);
-		w.Write((ushort)NetworkProtocol.BirdPos);
-		w.Write(0f); w.Write(0f); w.Write(GameManager.moveMeter + 500);
-		w.Write(3); w.Write(500); w.Write(7);
-		GameCenterSingleton.Instance.OnRealTimeMessageReceived(false, "opponent", packet.ToArray());
+		OpponentAt(GameManager.moveMeter + 500, 3, 500, 7);
 		GameCenterSingleton.Instance.OnPeersDisconnected(new[] { "opponent" });
 
 		Play.Run("wait 1");
@@ -75,6 +82,18 @@ public class MultiTests
 		// home: the title shows the player's own group again
 		Play.Run("click \"UI Root/Root\" GoHomeByMenu2\nwait 1");
 		Assert.Equal("infect_btn_001", Play.SpriteName("UI Root/UI/Title/Other/Sprite (bird_group)/Sprite"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void AnOpponentJustPastTheRightEdgeIsMarkedAtThatEdge() {
+		ToMatch();
+		// a position just past the right edge (x 568, a meter is 56.8) while the bird, still easing, shows just inside it
+		Play.Find("UI Root/Root/Multi/User1/Bird").transform.localPosition = new Vector3(560f, 0f, 0f);
+		OpponentAt(GameManager.moveMeter + (int)System.Math.Ceiling((568f - GameManager.birdX) / 56.8f), 0, 0, 0);
+		Play.Find("UI Root/Root/Multi/User1/Bird/Sprite (bird)").SendMessage("Update");
+		Assert.True(Sprite("UI Root/Root/Multi/User1/Notice/Sprite").enabled);
+		Assert.Equal(568f - 76f, Play.Find("UI Root/Root/Multi/User1/Notice").transform.localPosition.x);
 		Assert.Empty(Host.errors);
 	}
 
@@ -90,6 +109,17 @@ public class MultiTests
 		Play.Run("wait 1.2");
 		Assert.True(GameManager.isMultiPlay);
 		Assert.False(Play.Active(Lobby + "/Other"));
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void AnInvitationAcceptedFromItsNotificationJoinsTheRoom() {
+		Play.ToTitle();
+		// the platform hands the invitation over flagged to accept, as when it was taken from a notification
+		GameCenterSingleton.Instance.OnInvitationReceived(new Invitation("invitation-2", PlayGamesPlatform.Instance.RealTime.opponent), true);
+		Play.Run("wait 1");
+		Assert.True(GameManager.isJoinRoom);
+		Assert.True(GameManager.isMultiPlay);
 		Assert.Empty(Host.errors);
 	}
 }

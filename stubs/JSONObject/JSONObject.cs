@@ -28,6 +28,11 @@ public class JSONObject {
 	public JSONObject() {
 	}
 
+	// A blank value of the type (an empty array).
+	public JSONObject(Type t) {
+		type = t;
+	}
+
 	public JSONObject(string json) {
 		if (string.IsNullOrEmpty(json)) return;
 		try {
