@@ -24,6 +24,7 @@ public class Opening : MonoBehaviour {
 	{
 		gameProcessor = transform.parent.GetComponent<GameProcessor>();
 		cloudObj = transform.FindChild("Opening_Cure_Cloud").gameObject;
+		cloudSprite = cloudObj.GetComponent<UISprite>();
 	}
 
 	// Use this for initialization
@@ -46,7 +47,6 @@ public class Opening : MonoBehaviour {
 		if (GameManager.birdDirection == BirdDirection.Right)	direct = 1;
 		else														direct = -1;
 
-		// tempColor is computed here but never applied to the cloud.
 		Color tempColor;
 		if (GameData.Instance.save.birdGroup == BirdGroup.Cure)
 		{
@@ -56,6 +56,7 @@ public class Opening : MonoBehaviour {
 		{
 			tempColor = new Color((66f/255f), (130f/255f), (1f/255f), 1f);
 		}
+		cloudSprite.color = tempColor;
 		cloudObj.transform.localPosition = new Vector3(startX * direct, 0f, 0f);
 		cloudObj.SetActive(true);
 
