@@ -122,15 +122,14 @@ public class BirdKindGrid : MonoBehaviour
     {
         if(showCureBird)
         {
-            // 27 is the size of the notice arrays this loop assumes.
-            for(int i = 0; i < 27; ++i)
+            for(int i = 0; i < Const.CureBirdNum; ++i)
             {
                 GameData.Instance.save.noticeGetCureBird[i] = false;
             }
         }
         if(showInfectBird)
         {
-            for(int i = 0; i < 27; ++i)
+            for(int i = 0; i < Const.InfectBirdNum; ++i)
             {
                 GameData.Instance.save.noticeGetInfectBird[i] = false;
             }

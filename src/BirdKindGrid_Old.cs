@@ -106,13 +106,12 @@ public class BirdKindGrid_Old : MonoBehaviour
 	{
 		// Process notice
 		if (showCureBird == true) {
-			// 27 must match the bird count per group used in Init.
-			for (int i = 0; i < 27; ++i) {
+			for (int i = 0; i < Const.CureBirdNum; ++i) {
 				GameData.Instance.save.noticeGetCureBird[i] = false;
 			}
 		}
 		if (showInfectBird == true) {
-			for (int i = 0; i < 27; ++i) {
+			for (int i = 0; i < Const.InfectBirdNum; ++i) {
 				GameData.Instance.save.noticeGetInfectBird[i] = false;
 			}
 		}
@@ -143,7 +142,7 @@ public class BirdKindGrid_Old : MonoBehaviour
 		int length;
 		// Get birdGroup amount
 		if (selectBirdGroup == BirdGroup.Cure) {
-			length = 27;
+			length = Const.CureBirdNum;
 			cureButtonPushSprite.enabled = false;
 			infectButtonPushSprite.enabled = true;
 			cureButtonSelectSprite.enabled = true;
@@ -152,7 +151,7 @@ public class BirdKindGrid_Old : MonoBehaviour
 
 			showCureBird = true;
 		} else {
-			length = 27;
+			length = Const.InfectBirdNum;
 			cureButtonPushSprite.enabled = true;
 			infectButtonPushSprite.enabled = false;
 			cureButtonSelectSprite.enabled = false;

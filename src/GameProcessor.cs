@@ -577,7 +577,7 @@ public class GameProcessor : MonoBehaviour {
 	}
 
 	public bool IsNoticeCureBird () {
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.CureBirdNum; i++) {
 			if (GameData.Instance.save.noticeGetCureBird[i] == true) {
 				return true;
 			}
@@ -585,7 +585,7 @@ public class GameProcessor : MonoBehaviour {
 		return false;
 	}
 	public bool IsNoticeInfectBird () {
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.InfectBirdNum; i++) {
 			if (GameData.Instance.save.noticeGetInfectBird[i] == true) {
 				return true;
 			}
@@ -1148,13 +1148,13 @@ public class GameProcessor : MonoBehaviour {
 			}
 		}
 		
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.CureBirdNum; i++) {
 			if (GameData.Instance.multi.haveCureBird[i]) {
 				GameData.Instance.save.haveCureBird[i] = GameData.Instance.multi.haveCureBird[i];
 			}
 		}
 
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.InfectBirdNum; i++) {
 			if (GameData.Instance.multi.haveInfectBird[i]) {
 				GameData.Instance.save.haveInfectBird[i] = GameData.Instance.multi.haveInfectBird[i];
 			}
@@ -1587,14 +1587,14 @@ public class GameProcessor : MonoBehaviour {
 		GameCenterSingleton.AchievementKind ak;
 		if (birdGroup == BirdGroup.Cure) {
 			ak = GameCenterSingleton.AchievementKind.CollectBird_Cure;
-			for (int i = 0; i < 27; i++) {
+			for (int i = 0; i < Const.CureBirdNum; i++) {
 				if (GameData.Instance.save.haveCureBird[i] == true) {
 					totalCnt++;
 				}
 			}
 		} else {
 			ak = GameCenterSingleton.AchievementKind.CollectBird_Infect;
-			for (int i = 0; i < 27; i++) {
+			for (int i = 0; i < Const.InfectBirdNum; i++) {
 				if (GameData.Instance.save.haveInfectBird[i] == true) {
 					totalCnt++;
 				}
@@ -1637,12 +1637,12 @@ public class GameProcessor : MonoBehaviour {
 		GameData.Instance.save.totalGetCoin += GameData.Instance.gamePlay.coin;
 		GameData.Instance.save.totalGetCureBirdNum = 0;
 		GameData.Instance.save.totalGetInfectBirdNum = 0;
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.CureBirdNum; i++) {
 			if (GameData.Instance.save.haveCureBird[i] == true) {
 				GameData.Instance.save.totalGetCureBirdNum++;
 			}
 		}
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.InfectBirdNum; i++) {
 			if (GameData.Instance.save.haveInfectBird[i] == true) {
 				GameData.Instance.save.totalGetInfectBirdNum++;
 			}

@@ -7,11 +7,11 @@ using UnityEngine;
 public class SetBirdInfo
 {
 	/// <summary>
-	/// Filled by the constructor with 27 entries whose index matches the cure tables.
+	/// Filled by the constructor with Const.CureBirdNum entries whose index matches the cure tables.
 	/// </summary>
 	public BirdInfo[] cureBirdInfo;
 	/// <summary>
-	/// Filled by the constructor with 27 entries whose index matches the infect tables.
+	/// Filled by the constructor with Const.InfectBirdNum entries whose index matches the infect tables.
 	/// </summary>
 	public BirdInfo[] infectBirdInfo;
 
@@ -19,16 +19,16 @@ public class SetBirdInfo
 	//コンストラクタ
 	public SetBirdInfo(){
 		
-		// The size 27 must equal the length of every cure table, or the loop below throws
+		// Const.CureBirdNum must equal the length of every cure table, or the loop below throws
 		// IndexOutOfRangeException.
-		cureBirdInfo = new BirdInfo[27];
+		cureBirdInfo = new BirdInfo[Const.CureBirdNum];
 
-		infectBirdInfo = new BirdInfo[27];
+		infectBirdInfo = new BirdInfo[Const.InfectBirdNum];
 
 
 		// The static tables are initialized before any instance is built, so they are already
 		// filled when this loop reads them.
-		for (int i = 0; i < 27; i++) {
+		for (int i = 0; i < Const.CureBirdNum; i++) {
 		
 			// Each instance gets a new object, so changing one faction's entry never touches the
 			// other faction's entry.
@@ -47,8 +47,8 @@ public class SetBirdInfo
 			cureBirdInfo [i].boosterPos = cureBoosterPos [i];
 		}
 
-		// Same count rule as the cure loop; the infect tables must also hold exactly 27 entries.
-		for (int i = 0; i < 27; i++) {
+		// Same count rule as the cure loop; the infect tables must also hold exactly Const.InfectBirdNum entries.
+		for (int i = 0; i < Const.InfectBirdNum; i++) {
 
 			infectBirdInfo [i] = new BirdInfo ();
 
@@ -73,7 +73,7 @@ public class SetBirdInfo
 
 
 	//治療の青判定
-	public static Vector3[] cureCircleCollider = new Vector3[27]
+	public static Vector3[] cureCircleCollider = new Vector3[Const.CureBirdNum]
 	{
 		new Vector3 ( 2f, -3f, 32f),
 		new Vector3 ( 0f, -2f, 32f),
@@ -108,7 +108,7 @@ public class SetBirdInfo
 
 
 	//治療のbooster用アニメの位置 
-	public static Vector2[] cureBoosterPos = new Vector2[27]
+	public static Vector2[] cureBoosterPos = new Vector2[Const.CureBirdNum]
 	{
 		new Vector2 (-20f, 20f),
 		new Vector2 (-20f, 22f),
@@ -143,7 +143,7 @@ public class SetBirdInfo
 
 
 	//治療のスプライト
-	public static string[] cureSpriteName = new string[27]
+	public static string[] cureSpriteName = new string[Const.CureBirdNum]
 	{
 		"1_cure_bird_001_01",
 		"2_cure_50m_bird_001_01",
@@ -178,7 +178,7 @@ public class SetBirdInfo
 
 
 	//治療の鳥の種類
-	public static BirdKind[] cureBirdKind = new BirdKind[27]
+	public static BirdKind[] cureBirdKind = new BirdKind[Const.CureBirdNum]
 	{
 		BirdKind.Basic,
 		BirdKind.Booster,
@@ -213,7 +213,7 @@ public class SetBirdInfo
 
 
 	//治療の鳥の種類の値
-	public static float[] cureBirdKindValue = new float[27]
+	public static float[] cureBirdKindValue = new float[Const.CureBirdNum]
 	{
 		0.0f,
 		200.0f,
@@ -248,7 +248,7 @@ public class SetBirdInfo
 
 
 	//治療の鳥の開放条件
-	public static BirdTakeCondition[] cureBirdTakeCondition = new BirdTakeCondition[27]
+	public static BirdTakeCondition[] cureBirdTakeCondition = new BirdTakeCondition[Const.CureBirdNum]
 	{
 		BirdTakeCondition.Basic,
 		BirdTakeCondition.CoinBuy,
@@ -283,7 +283,7 @@ public class SetBirdInfo
 
 
 	//治療の鳥の開放条件の値
-	public static float[] cureBirdTakeValue = new float[27]
+	public static float[] cureBirdTakeValue = new float[Const.CureBirdNum]
 	{
 		0.0f,
 		50000.0f,
@@ -319,7 +319,7 @@ public class SetBirdInfo
 
 
 	//感染の青判定 
-	public static Vector3[] infectCircleCollider = new Vector3[27]
+	public static Vector3[] infectCircleCollider = new Vector3[Const.InfectBirdNum]
 	{
 		new Vector3 (-4f, 0f, 26f),
 		new Vector3 ( 0f, -2f, 32f),
@@ -357,7 +357,7 @@ public class SetBirdInfo
 
 
 	//感染のbooster用アニメの位置
-	public static Vector2[] infectBoosterPos = new Vector2[27]
+	public static Vector2[] infectBoosterPos = new Vector2[Const.InfectBirdNum]
 	{
 		new Vector2 ( 30f, 22f),
 		new Vector2 ( 20f, 22f),
@@ -395,7 +395,7 @@ public class SetBirdInfo
 
 
 	//感染のスプライト
-	public static string[] infectSpriteName = new string[27]
+	public static string[] infectSpriteName = new string[Const.InfectBirdNum]
 	{
 		"1_infect_default_bird_001_01",
 		"2_infect_50m_bird_001_01",
@@ -433,7 +433,7 @@ public class SetBirdInfo
 
 
 	//感染の鳥の種類
-	public static BirdKind[] infectBirdKind = new BirdKind[27]
+	public static BirdKind[] infectBirdKind = new BirdKind[Const.InfectBirdNum]
 	{
 		BirdKind.Basic,
 		BirdKind.Booster,
@@ -471,7 +471,7 @@ public class SetBirdInfo
 
 
 	//感染の鳥の種類の値
-	public static float[] infectBirdKindValue = new float[27]
+	public static float[] infectBirdKindValue = new float[Const.InfectBirdNum]
 	{
 		0.0f,
 		200.0f,
@@ -509,7 +509,7 @@ public class SetBirdInfo
 
 
 	//感染の鳥の開放条件
-	public static BirdTakeCondition[] infectBirdTakeCondition = new BirdTakeCondition[27]
+	public static BirdTakeCondition[] infectBirdTakeCondition = new BirdTakeCondition[Const.InfectBirdNum]
 	{
 		BirdTakeCondition.Basic,
 		BirdTakeCondition.CoinBuy,
@@ -547,7 +547,7 @@ public class SetBirdInfo
 
 
 	//感染の鳥の開放条件の値
-	public static float[] infectBirdTakeValue = new float[27]
+	public static float[] infectBirdTakeValue = new float[Const.InfectBirdNum]
 	{
 		0.0f,
 		50000.0f,
