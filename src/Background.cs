@@ -339,11 +339,11 @@ public class Background : MonoBehaviour
         {
             // 1136 is the slide speed per second. Half of the 2272 start offset below, so a swap
             // lasts two seconds before LAYER_SPEED is applied.
-            birdDirection = Vector3.right * 1136f;
+            birdDirection = Vector3.right * GameManager.SET_WIDTH;
         }
         else
         {
-            birdDirection = Vector3.left * 1136f;
+            birdDirection = Vector3.left * GameManager.SET_WIDTH;
         }
 
         float x = 2272f;

@@ -72,7 +72,7 @@ public class BirdMultiPlayer : SpriteAnimation
   {
     transform.parent.localScale = new Vector3(GameManager.gameDyScale, GameManager.gameDyScale, 1.0f);
     noticeObj.transform.localScale = new Vector3(GameManager.gameDyScale, GameManager.gameDyScale, 1.0f);
-    checkScreenWidth = 568.0f * GameManager.gameDyScale;
+    checkScreenWidth = GameManager.SET_WIDTH_HALF * GameManager.gameDyScale;
   }
 
   void Update()

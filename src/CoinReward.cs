@@ -58,12 +58,12 @@ public class CoinReward : MonoBehaviour
     {
       // Drifts 1136 units per second along x with a slight upward slope, in the bird's facing
       // direction, scaled further by LAYER_SPEED.
-      birdDirection = new Vector3(1, 0.2f, 0) * 568 * 2;
+      birdDirection = new Vector3(1, 0.2f, 0) * GameManager.SET_WIDTH;
       offset = -1;
     }
     else
     {
-      birdDirection = new Vector3(-1, 0.2f, 0) * 568 * 2;
+      birdDirection = new Vector3(-1, 0.2f, 0) * GameManager.SET_WIDTH;
       offset = 1;
     }
     

@@ -52,7 +52,7 @@ public class DrawGrid : MonoBehaviour {
 		
 		while(true){
 			int pos = index++ * (gridPixels * 2);
-			if(pos > 1136){ // 2014.11.21 - test
+			if(pos > GameManager.SET_WIDTH){ // 2014.11.21 - test
 				break;
 			}
 			GameObject tempObj = NGUITools.AddChild( verticalObj, verticalPrefab );
@@ -74,7 +74,7 @@ public class DrawGrid : MonoBehaviour {
 		while(true){
 			// Same spacing, with y stopping after 640; 50 gives 0 to 600, which is 7 lines.
 			int pos = index++ * (gridPixels * 2);
-			if(pos > 640){ // 2014.11.21 - test
+			if(pos > GameManager.SET_HEIGHT){ // 2014.11.21 - test
 				break;
 			}
 			GameObject tempObj = NGUITools.AddChild( horizontalObj, horizontalPrefab );

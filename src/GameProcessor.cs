@@ -170,11 +170,11 @@ public class GameProcessor : MonoBehaviour {
 		Debug.LogError ("SystemInfo.deviceUniqueIdentifier = " + SystemInfo.deviceUniqueIdentifier);
 		Application.targetFrameRate = 60;
 		
-		GameManager.gameDyScale = Screen.height / 640.0f;
-		GameManager.gameScale = Screen.height / 640.0f;
+		GameManager.gameDyScale = Screen.height / GameManager.SET_HEIGHT;
+		GameManager.gameScale = Screen.height / GameManager.SET_HEIGHT;
 		
-		float heightScale = Screen.height / 640.0f;
-		float widthScale = Screen.width / 1136.0f;
+		float heightScale = Screen.height / GameManager.SET_HEIGHT;
+		float widthScale = Screen.width / GameManager.SET_WIDTH;
 		if (widthScale < heightScale) {
 			GameManager.gameScale = widthScale;
 		} else {

@@ -6,7 +6,7 @@ public class MapEditorScale : MonoBehaviour {
 	void Start () {
 		// The Other container and the grid scale with screen height against a 640-pixel reference;
 		// for example a 1280-pixel screen gives 2.0.
-		float scaleHeight = Screen.height / 640.0f;	
+		float scaleHeight = Screen.height / GameManager.SET_HEIGHT;	
 
 		//UIPanel右側
 		GameObject otherObj = transform.FindChild("Container - Left/Other").gameObject;		

@@ -286,10 +286,10 @@ public class ObjectManager : MonoBehaviour {
 
 		// Half a screen width (568) on the side the groups come from, followed by a second group
 		// one full width (1136) further out.
-		float xx = 568f * offset;
+		float xx = GameManager.SET_WIDTH_HALF * offset;
 
 		CreateObjectBonus(xx);
-		CreateObjectBonus(xx + 1136f * offset);
+		CreateObjectBonus(xx + GameManager.SET_WIDTH * offset);
 
 		GameManager.bonusPlayState = BonusPlayState.Start;
 
@@ -360,7 +360,7 @@ public class ObjectManager : MonoBehaviour {
 		
 		GameManager.moveBonusDistance += tempMoveVector3.x;
 		// 56.8 world units count as one meter, so one 1136-wide screen is 20 meters.
-		GameManager.moveBonusMeter = GameManager.moveDir * (int)(GameManager.moveBonusDistance / 56.8f);
+		GameManager.moveBonusMeter = GameManager.moveDir * (int)(GameManager.moveBonusDistance / GameManager.one_meter);
 
 		gameProcessor.uiManager.BonusAlphabetFill(1f - GameManager.moveDir * GameManager.moveBonusDistance / GameManager.moveBonusTotalDistance);
 		
@@ -407,7 +407,7 @@ public class ObjectManager : MonoBehaviour {
 							{
 								if (j != i && objPoolBonus[j].isLive)
 								{
-									CreateObjectBonus(objPoolBonus[j].trans.localPosition.x + 1136f * -1);
+									CreateObjectBonus(objPoolBonus[j].trans.localPosition.x + GameManager.SET_WIDTH * -1);
 									break;
 								}
 							}
@@ -421,7 +421,7 @@ public class ObjectManager : MonoBehaviour {
 							{
 								if (j != i && objPoolBonus[j].isLive)
 								{
-									CreateObjectBonus(objPoolBonus[j].trans.localPosition.x + 1136f);
+									CreateObjectBonus(objPoolBonus[j].trans.localPosition.x + GameManager.SET_WIDTH);
 									break;
 								}
 							}
@@ -491,14 +491,14 @@ public class ObjectManager : MonoBehaviour {
 
 		if (GameManager.birdDirection == BirdDirection.Right)
 		{
-			birdDirection = Vector3.right * 1136f;
+			birdDirection = Vector3.right * GameManager.SET_WIDTH;
 			// offset is the sign of the side the groups come in from, the opposite of the way they
 			// scroll.
 			offset = -1;
 		}
 		else
 		{
-			birdDirection = Vector3.left * 1136f;
+			birdDirection = Vector3.left * GameManager.SET_WIDTH;
 			offset = 1;
 		}
 
@@ -507,7 +507,7 @@ public class ObjectManager : MonoBehaviour {
 		float xx = 1704f * offset;
 
 		CreateObject(xx);
-		CreateObject(xx + 1136f * offset);
+		CreateObject(xx + GameManager.SET_WIDTH * offset);
 
 		coinMoveObj.transform.localPosition = Vector3.zero;
 	}
@@ -793,7 +793,7 @@ public class ObjectManager : MonoBehaviour {
 		if (GameManager.isGameStart)
 		{
 			GameManager.moveDistance += tempMoveVector3.x;
-			GameManager.moveMeter = (GameManager.moveDir * (int)(GameManager.moveDistance /56.8f));
+			GameManager.moveMeter = (GameManager.moveDir * (int)(GameManager.moveDistance / GameManager.one_meter));
 			gameProcessor.uiManager.SetDistance(GameManager.moveMeter);
 			GameData.Instance.gamePlay.moveDistance = GameManager.moveMeter;
 			gameProcessor.birdManager.CheckMoveDistance();
@@ -873,7 +873,7 @@ public class ObjectManager : MonoBehaviour {
 							{
 								if (j != i && objPool[j].isLive)
 								{
-									CreateObject(objPool[j].trans.localPosition.x + 1136f * -1);
+									CreateObject(objPool[j].trans.localPosition.x + GameManager.SET_WIDTH * -1);
 									break;
 								}
 							}
@@ -887,7 +887,7 @@ public class ObjectManager : MonoBehaviour {
 							{
 								if (j != i && objPool[j].isLive)
 								{
-									CreateObject(objPool[j].trans.localPosition.x + 1136f);
+									CreateObject(objPool[j].trans.localPosition.x + GameManager.SET_WIDTH);
 									break;
 								}
 							}

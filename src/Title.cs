@@ -93,7 +93,7 @@ public class Title : MonoBehaviour {
 	void Start() {
 		// The left strip is scaled from screen height against a 640-pixel design height; a
 		// 1280-high screen gives 2.0.
-		float adjustLeft = (float)Screen.height / 640f;
+		float adjustLeft = Screen.height / GameManager.SET_HEIGHT;
 		
 		// Pins the left strip's origin to the left screen edge. Screen.width / 2 is integer
 		// division, so an odd width drops half a pixel.
