@@ -203,7 +203,7 @@ public class GameProcessor : MonoBehaviour {
 		rouletteObj = transform.parent.FindChild("UI/Roulette").gameObject;
 		lobbyObj = transform.parent.FindChild("UI/Lobby/Other").gameObject;
 		reviewObj = transform.parent.FindChild("UI/Review").gameObject;
-		reviewObj.transform.FindChild("Sprite (box)/Sprite (text)/context/Label (num)").GetComponent<UILabel>().text = 5.ToString();
+		reviewObj.transform.FindChild("Sprite (box)/Sprite (text)/context/Label (num)").GetComponent<UILabel>().text = GameManager.REVIEW_JEWEL_REWARD.ToString();
 
 		// BirdManager Initialize
 		birdManager = transform.FindChild("Bird").GetComponent<BirdManager>();
@@ -1381,7 +1381,7 @@ public class GameProcessor : MonoBehaviour {
 		JSONObject rootJson = new JSONObject (json);
 		
 		GameData.Instance.save.SaveReviewTime (24);
-		GameData.Instance.save.haveJewel += 5;
+		GameData.Instance.save.haveJewel += GameManager.REVIEW_JEWEL_REWARD;
 		GameData.Instance.save.SaveJewel ();
 		title.ShowGameInfo ();
 		reviewObj.SetActive (false);
@@ -1398,7 +1398,7 @@ public class GameProcessor : MonoBehaviour {
 	
 	private void GoWirteReview_old () {
 		GameData.Instance.save.SaveReviewTime (24);
-		GameData.Instance.save.haveJewel += 5;
+		GameData.Instance.save.haveJewel += GameManager.REVIEW_JEWEL_REWARD;
 		GameData.Instance.save.SaveJewel ();
 		title.ShowGameInfo ();
 		reviewObj.SetActive (false);

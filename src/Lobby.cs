@@ -435,8 +435,8 @@ public class Lobby : MonoBehaviour {
 			}
 		}
 
-		// Needs both slots joined and ready; the count is the same as startGameUserCnt.
-		if(tempUserCnt >= 2){
+		// Needs both slots joined and ready.
+		if(tempUserCnt >= startGameUserCnt){
 			Debug.LogError("all join");
 			return true;
 		}else{

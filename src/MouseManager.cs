@@ -104,7 +104,7 @@ public class MouseManager : MonoBehaviour {
 									
 		if (touchInfo[0].fingerID != -1) {	
 			touchRay = cam.ScreenPointToRay(tPos);																				
-			raycastHits = Physics.RaycastAll(touchRay, 20);
+			raycastHits = Physics.RaycastAll(touchRay, GameManager.SET_RAYCAST_DISTANCE);
 				
 			switch(state) {
 			case TouchState.Began:
