@@ -22,7 +22,7 @@ public class AnimationSprite : MonoBehaviour {
 		/**
 		 * 초기화
 		 * **/
-		uiSprite = transform.GetComponent<UISprite>() as UISprite;
+		uiSprite = transform.GetComponent<UISprite>();
 		// Same rule as SpriteAnimation: the last two characters are the suffix, so names need at
 		// least two characters.
 		setSpriteName = uiSprite.spriteName.Substring(0, uiSprite.spriteName.Length-2);

@@ -37,7 +37,7 @@ public class BirdSmog : MonoBehaviour
       return;
     }
 
-    int dir = (int)GameManager.birdDirection == 0 ? 1 : -1;
+    int dir = GameManager.birdDirection == BirdDirection.Left ? 1 : -1;
     int des = 0;
 
     // The puff is offset 40 scaled units opposite to the vertical movement since beforeY; when

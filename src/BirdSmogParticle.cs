@@ -92,7 +92,7 @@ public class BirdSmogParticle : MonoBehaviour
 
       sBirdKind = birdKind;
 
-      if ((int)GameManager.birdDirection == 0)
+      if (GameManager.birdDirection == BirdDirection.Left)
       {
         particle.renderer.material.mainTextureScale = new Vector2(1, 1);
       }

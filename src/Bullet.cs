@@ -109,7 +109,7 @@ public class Bullet : MonoBehaviour
     distance = Vector3.zero;
 		destoryDistance = SET_DESTROY_DISTANCE * (bulletKind == BulletKind.Straight ? 1.0f : SET_THREE_SHOOT_X);
 
-    direct = (int)GameManager.birdDirection == 0 ? 1 : -1;
+    direct = GameManager.birdDirection == BirdDirection.Left ? 1 : -1;
     
     isLive = true;
 

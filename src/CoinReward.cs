@@ -54,7 +54,7 @@ public class CoinReward : MonoBehaviour
 
   public void Init(int num)
   {
-    if ((int)GameManager.birdDirection == 0)
+    if (GameManager.birdDirection == BirdDirection.Left)
     {
       // Drifts 1136 units per second along x with a slight upward slope, in the bird's facing
       // direction, scaled further by LAYER_SPEED.

@@ -116,7 +116,7 @@ public class MapEditorGrid : MonoBehaviour {
 		scrollBarPanel = GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Scroll Bar").GetComponent<UIPanel>();
 		center = this.transform.GetComponent<UICenterOnChild>();
 		grid = this.transform.GetComponent<UIGrid>();
-		toggle = (GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Control - Colored Checkbox").transform as Transform).GetComponent<UIToggle>();
+		toggle = GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Control - Colored Checkbox").transform.GetComponent<UIToggle>();
 	}
 	
 	// Use this for initialization
@@ -283,7 +283,7 @@ public class MapEditorGrid : MonoBehaviour {
 				//每一個block
 				for (int i = 0; i < mapJson.list.Count; i++) {					
 					GameData.BlocktData blockData = new GameData.BlocktData();
-					JSONObject blockJson = (JSONObject)mapJson.list[i];
+					JSONObject blockJson = mapJson.list[i];
 					//block裡的每個物件
 					for (int j = 0; j < blockJson.list.Count; j++) {
 						string name = blockJson[j]["name"].str;
@@ -330,7 +330,7 @@ public class MapEditorGrid : MonoBehaviour {
 			//每一個block
 			for (int i = 0; i < mapJson.list.Count; i++) {					
 				GameData.BlocktData blockData = new GameData.BlocktData();
-				JSONObject blockJson = (JSONObject)mapJson.list[i];
+				JSONObject blockJson = mapJson.list[i];
 				//block裡的每個物件
 				for (int j = 0; j < blockJson.list.Count; j++) {
 					string name = blockJson[j]["name"].str;
@@ -355,7 +355,7 @@ public class MapEditorGrid : MonoBehaviour {
 			//每一個block
 			for (int i = 0; i < mapJson.list.Count; i++) {					
 				GameData.BlocktData blockData = new GameData.BlocktData();
-				JSONObject blockJson = (JSONObject)mapJson.list[i];
+				JSONObject blockJson = mapJson.list[i];
 				//block裡的每個物件
 				for (int j = 0; j < blockJson.list.Count; j++) {
 					string name = blockJson[j]["name"].str;
@@ -384,7 +384,7 @@ public class MapEditorGrid : MonoBehaviour {
 		//每一個block
 		for (int i = 0; i < mapJson.list.Count; i++) {					
 			GameData.BlocktData blockData = new GameData.BlocktData();
-			JSONObject blockJson = (JSONObject)mapJson.list[i];
+			JSONObject blockJson = mapJson.list[i];
 			//block裡的每個物件
 			for (int j = 0; j < blockJson.list.Count; j++) {
 				string name = blockJson[j]["name"].str;
@@ -409,7 +409,7 @@ public class MapEditorGrid : MonoBehaviour {
 			// Block 0 is reused because DeleteAllList keeps "Item 0"; every later block is created
 			// new.
 			if (i == 0) {	
-				block = (transform.FindChild("Item 0") as Transform).gameObject;							
+				block = transform.FindChild("Item 0").gameObject;							
 			} else {
 				block = AddList();
 			}

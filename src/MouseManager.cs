@@ -43,10 +43,10 @@ public class MouseManager : MonoBehaviour {
 	
 	void Awake() {				
 		screenHalf = new Vector2(Screen.width / 2, Screen.height / 2);
-		tempTrans = (GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Temp/Temp") as GameObject).transform;		
-		bgCenter = (GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Scroll View/UIGrid") as GameObject).transform.GetComponent<UICenterOnChild>();	
-		toggle = (GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Control - Colored Checkbox") as GameObject).transform.GetComponent<UIToggle>();
-		pageLabel =  (GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Page/UILabel") as GameObject).transform.GetComponent<UILabel>();
+		tempTrans = GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Temp/Temp").transform;		
+		bgCenter = GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Scroll View/UIGrid").transform.GetComponent<UICenterOnChild>();	
+		toggle = GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Control - Colored Checkbox").transform.GetComponent<UIToggle>();
+		pageLabel =  GameObject.Find("UI Root (2D)_MapEditor/Window Panel/Other/Page/UILabel").transform.GetComponent<UILabel>();
 		
 		// Set in Awake so isMapEditor is already true before other scripts' Start methods, such as
 		// the grid's, load map data.

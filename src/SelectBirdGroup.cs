@@ -21,8 +21,7 @@ public class SelectBirdGroup : MonoBehaviour
 	
 	public void SetCancelButton()
 	{
-		// Cancel shows only when a non-zero bird group is saved. It is public so callers can
-		// refresh it.
-		transform.FindChild("Select/Sprite (box)/Sprite (cancel)").gameObject.SetActive((GameData.Instance.save.birdGroup == 0 ? false : true));
+		// Cancel shows only when a bird group is saved. It is public so callers can refresh it.
+		transform.FindChild("Select/Sprite (box)/Sprite (cancel)").gameObject.SetActive(GameData.Instance.save.birdGroup != BirdGroup.Nothing);
 	}
 }

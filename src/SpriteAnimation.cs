@@ -40,7 +40,7 @@ public class SpriteAnimation : MonoBehaviour {
 	 * 스프라이트 초기화
 	 * **/
 	public void Init() {
-		sprite = transform.GetComponent<UISprite>() as UISprite;
+		sprite = transform.GetComponent<UISprite>();
 		if(sprite != null) {
 			// The last two characters are taken as the frame suffix. For example, "walk01" gives
 			// "walk". A name shorter than two characters throws here.
