@@ -250,9 +250,7 @@ public class Bird : SpriteAnimation
 
     private GameObject CreateCoinShinyObect()
     {
-        GameObject obstacle = coinShinyPrefabSpawner.Spawn(coinShinyPrefabObj, Vector3.zero, new Quaternion(0f, 0f, 0f,0f));
-
-        return obstacle;
+        return coinShinyPrefabSpawner.Spawn(coinShinyPrefabObj, Vector3.zero, new Quaternion(0f, 0f, 0f,0f));
     }
 }
 

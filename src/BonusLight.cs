@@ -32,10 +32,10 @@ public class BonusLight : MonoBehaviour
       if (time >= 250 * 0.0001f)
       {
         time = 0.0f;
-        angle -= 0.5f * 10;
+        angle -= 5f;
 
         sprite.transform.localRotation = Quaternion.Euler(0, 0, angle);
-        sprite.transform.localScale *= 1.0f + 0.05f;
+        sprite.transform.localScale *= 1.05f;
       }
     }
   }

@@ -5,12 +5,12 @@ public class Bullet : MonoBehaviour
   /// <summary>
   /// 100 units per second along x for straight shots.
   /// </summary>
-  private const float SET_BULLET_SPEED = 0.1f * 1000;
+  private const float SET_BULLET_SPEED = 100f;
 
-  private const float SET_THREE_SHOOT_X = 0.085f * 10;
-  private const float SET_THREE_SHOOT_Y = 0.035f * 10;
+  private const float SET_THREE_SHOOT_X = 0.85f;
+  private const float SET_THREE_SHOOT_Y = 0.35f;
 
-  private const float SET_DESTROY_DISTANCE = 0.2f * 1000;
+  private const float SET_DESTROY_DISTANCE = 200f;
 
   private BulletKind bulletKind;
 

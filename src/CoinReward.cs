@@ -36,7 +36,7 @@ public class CoinReward : MonoBehaviour
 
     transform.localPosition += birdDirection * GameManager.LAYER_SPEED * Time.smoothDeltaTime;
 
-    angle += 0.5f * 10;
+    angle += 5f;
     coinSprite.transform.localRotation = Quaternion.Euler(0, angle, 0);
 
     liveTime += Time.deltaTime;

@@ -20,9 +20,7 @@ public class GameTouch : TouchManager
     /// </summary>
     protected override void TouchProcess(Vector3 touchPosition, int touchInfoIndex, ref TouchInfo touchInfo)
     {
-        GameState state = GameManager.gameState;
-
-        switch(state)
+        switch(GameManager.gameState)
         {
             case GameState.Play:
                 switch(GameManager.gamePlayState)

@@ -14,7 +14,6 @@ public class Obstacle : MonoBehaviour {
 	/// </summary>
 	public void Init ()
 	{
-		float rtnValue = GameManager.gameDyScale;
-		transform.localScale = new Vector3(rtnValue, rtnValue, 1f);
+		transform.localScale = new Vector3(GameManager.gameDyScale, GameManager.gameDyScale, 1f);
 	}
 }

@@ -4,8 +4,7 @@ public class Pause : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		float rtnValue = GameManager.gameScale;
-		transform.localScale = new Vector3(rtnValue, rtnValue, 1f);
+		transform.localScale = new Vector3(GameManager.gameScale, GameManager.gameScale, 1f);
 	}
 	
 	// Update is called once per frame

@@ -72,7 +72,7 @@ public class ScrollingLayer : MonoBehaviour
 		}
 		
 		// The sign is -1 for right and +1 for left.
-		xSpeed = 1 * (GameManager.birdDirection == BirdDirection.Right ? -1 : 1);
+		xSpeed = GameManager.birdDirection == BirdDirection.Right ? -1 : 1;
 		rect.x = x;
 		uiTexture.uvRect = rect;
 	}
