@@ -22,7 +22,7 @@ public class Fade : MonoBehaviour
 	private bool						isFlag 						= true;
 	private float						startValue;
 	
-	private float						delay;
+	private float						speed;
 	private void Awake()
 	{
 		sprite 							= GetComponent<UISprite>();
@@ -42,9 +42,8 @@ public class Fade : MonoBehaviour
 			
 			if(fadeValue == FadeValue.FadeIn)
 			{
-				// delay works as a rate: alpha changes by delay per second, so a larger value
-				// fades faster.
-				sprite.alpha 			+= Time.deltaTime * delay;
+				// Alpha changes by speed per second, so a larger value fades faster.
+				sprite.alpha 			+= Time.deltaTime * speed;
 	
 				if(sprite.alpha >= limit)
 				{
@@ -55,7 +54,7 @@ public class Fade : MonoBehaviour
 			}
 			else if(fadeValue == FadeValue.FadeOut)
 			{
-				sprite.alpha 			-= Time.deltaTime * delay;
+				sprite.alpha 			-= Time.deltaTime * speed;
 				
 				if(sprite.alpha <= limit)
 				{
@@ -70,7 +69,7 @@ public class Fade : MonoBehaviour
 				// then stops.
 				if(false == isFlag)
 				{
-					sprite.alpha 		+= Time.deltaTime * delay;
+					sprite.alpha 		+= Time.deltaTime * speed;
 					
 					if(sprite.alpha >= limit)
 					{
@@ -80,7 +79,7 @@ public class Fade : MonoBehaviour
 				}
 				else
 				{
-					sprite.alpha 		-= Time.deltaTime * delay;
+					sprite.alpha 		-= Time.deltaTime * speed;
 					
 					if(sprite.alpha <= startValue)
 					{
@@ -99,9 +98,9 @@ public class Fade : MonoBehaviour
 	/// For FadeIn, limitAlpha should be at least setAlpha, and for FadeOut at most, or the fade
 	/// ends on its first frame.
 	/// </summary>
-	public void Init(FadeValue fValue, Color setColor, float setAlpha, float limitAlpha, float delayTime = 1.0f)
+	public void Init(FadeValue fValue, Color setColor, float setAlpha, float limitAlpha, float setSpeed = 1.0f)
 	{
-		delay = delayTime;
+		speed = setSpeed;
 		fadeValue 						= fValue;
 		isLive 							= true;
 		sprite.color 					= setColor;

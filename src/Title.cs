@@ -315,25 +315,25 @@ public class Title : MonoBehaviour {
 			userInfoObj.transform.FindChild ("Sprite (box1)/Sprite (box2)/Distance/Label (distance)").GetComponent<UILabel>().text 
 				= GameData.Instance.gamePlay.LoadHighMoveDistance().ToString() + " m";
 			
-			// played is reused for both high scores, the infect count and then the cure count.
-			int played;
+			// highNum is reused for both high scores, the infect count and then the cure count.
+			int highNum;
 			// 감염자
 			userInfoObj.transform.FindChild ("Sprite (box1)/Sprite (box2)/Infect/Sprite/Label").GetComponent<UILabel>().text 
 				= GameUtil.GetTextValue("title_userinfo_infect");
 			
-			played = GameData.Instance.gamePlay.LoadHighInfectNum();
+			highNum = GameData.Instance.gamePlay.LoadHighInfectNum();
 			
 			userInfoObj.transform.FindChild ("Sprite (box1)/Sprite (box2)/Infect/Label (infect)").GetComponent<UILabel>().text 
-				= GameUtil.GetTextFormatValue("title_userinfo_people", new object[1]{played});
+				= GameUtil.GetTextFormatValue("title_userinfo_people", new object[1]{highNum});
 			
 			// 치료감
 			userInfoObj.transform.FindChild ("Sprite (box1)/Sprite (box2)/Cure/Sprite/Label").GetComponent<UILabel>().text 
 				= GameUtil.GetTextValue("title_userinfo_cure");
 			
-			played = GameData.Instance.gamePlay.LoadHighCureNum();
+			highNum = GameData.Instance.gamePlay.LoadHighCureNum();
 			
 			userInfoObj.transform.FindChild ("Sprite (box1)/Sprite (box2)/Cure/Label (cure)").GetComponent<UILabel>().text 
-				= GameUtil.GetTextFormatValue("title_userinfo_people", new object[1]{played});
+				= GameUtil.GetTextFormatValue("title_userinfo_people", new object[1]{highNum});
 
 		// With no group chosen, all three title widgets are hidden. SetBirdGroupActive, called at
 		// the end, draws Nothing as Infect but leaves the save at Nothing until one is chosen.
