@@ -190,8 +190,8 @@ public class BirdMultiPlayer : SpriteAnimation
       birdSprite.alpha = 1;
     }
 
-    // This writes Basic into the shared table entry itself, not into a copy, if BirdInfo is a
-    // class.
+    // BirdInfo is a class, so this writes Basic into the shared table entry itself, not into a
+    // copy.
     birdInfo = (bGroup == BirdGroup.Cure) ? GameManager.setBirdInfo.cureBirdInfo[birdIndex] : GameManager.setBirdInfo.infectBirdInfo[birdIndex];
     birdInfo.birdKind = BirdKind.Basic;
 

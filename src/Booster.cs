@@ -18,8 +18,8 @@ public class Booster : SpriteAnimation
   }
 
   /// <summary>
-  /// Swaps to the sprite set for the saved group; the arguments appear to be the old name and then
-  /// the new one.
+  /// Swaps to the sprite set for the saved group; the arguments are the old name and then the new
+  /// one.
   /// </summary>
   void OnEnable()
   {
